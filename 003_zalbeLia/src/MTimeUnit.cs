@@ -1,0 +1,60 @@
+using System;
+
+namespace zalbeLia
+{
+    [Serializable()]
+    public class MTimeUnit: ITimeUnit
+    {
+        protected long time;
+
+        public MTimeUnit( long time )
+        {
+            this.time = time;
+        }
+
+        public MTimeUnit( ITimeUnit t )
+        {
+            time = t.Time;
+        }
+
+        public long Time
+        {
+            get { return time; }
+            set { time = value; }
+        }
+
+        public ITimeUnit Add( ITimeUnit a )
+        {
+            // Add and Subtract return new units and leave both operands unchanged; the long sum
+            // can overflow without a check.
+            return (ITimeUnit) new MTimeUnit( Time + a.Time );
+        }
+
+        public ITimeUnit Subtract( ITimeUnit a )
+        {
+            return (ITimeUnit) new MTimeUnit( Time - a.Time );
+        }
+
+        /// <summary>
+        /// Casting to int keeps only the low 32 bits, so times differing by a multiple of 2^32
+        /// share a hash.
+        /// </summary>
+        public override int GetHashCode() { return (int) Time; /* We will never have huge numbers so this will not hurt. */
+        }
+
+        /// <summary>
+        /// Any ITimeUnit type is accepted, but the comparison uses reference equality, so two units
+        /// with the same Time are not equal unless they are the same object.
+        /// </summary>
+        public override bool Equals (object o)
+        {
+            if ( !( o is ITimeUnit)) return false;
+            return this == (ITimeUnit) o;
+        }
+
+        public override string ToString ()
+        {
+        	return Time.ToString ();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.CompilerServices;
+using Microsoft.VisualC;
+
+namespace zalbeLia
+{
+    public class FlacWrapper
+    {
+        /// <summary>
+        /// Public field, so callers can assign or replace the handler outright.
+        /// </summary>
+        public FlacWrapper.ProgressEvent progressEvent;
+
+        public FlacWrapper()
+        {
+        }
+
+        public delegate void ProgressEvent(float progress);
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+using System.Windows.Interop;
+
+internal class FlacProgress
+{
+	unsafe float* progress;
+	string filename;
+	zalbeLia.FlacWrapper flacWrapper;
+
+	/// <summary>
+	/// Writes progress straight into native memory; the pointer must still be valid when the event
+	/// fires.
+	/// </summary>
+	public unsafe void ProgressEventDelegate(float currentProgress)
+	{
+		*progress = currentProgress;
+	}
+}

@@ -1,0 +1,33 @@
+using zalbeLia;
+
+using System;
+
+/// <summary>
+/// Only the file name string is held, so serialization stores just that.
+/// </summary>
+[Serializable]
+class GCWaveFile : zalbeLia.IWaveFile
+{
+	string fileName;
+
+	public GCWaveFile(string filename)
+	{
+		fileName = filename;
+	}
+
+	#region IWaveFile Members
+
+	public virtual string FileName
+	{
+		get
+		{
+			return fileName;
+		}
+		set
+		{
+			fileName = value;
+		}
+	}
+
+	#endregion
+}

@@ -1,0 +1,8 @@
+using draviTra;
+
+namespace nordeTix
+{
+	public class testVolumeRangeMapping : TestCase
+	{
+	}
+}

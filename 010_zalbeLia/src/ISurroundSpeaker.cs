@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+using nt;
+
+
+namespace zalbeLia
+{
+	public interface ISurroundSpeaker
+	{
+		string Name {get;}
+		/// <summary>
+		/// True for the subwoofer speaker of the layout.
+		/// </summary>
+		bool IsLFE {get;}
+		PolarCoordinates Coordinates {get;}
+	}
+}
