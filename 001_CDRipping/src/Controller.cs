@@ -196,7 +196,7 @@ namespace CDRipping
 					filename = "track.wav";
 				}
 
-				if (!cdDialog.GetSaveFilename (filename))
+				if (!cdDialog.GetSaveFilename (ref filename))
 					return;
 			}
 

@@ -73,7 +73,7 @@ namespace SurroundVSTGui
 				// translated output when Threshold2
 				y = (Maximum - Minimum) * (1 + 0.5714285714285714 * Math.Log10(value));
 			}
-			return (int)y;
+			return (int)Math.Round(y);
 		}
 
 	}

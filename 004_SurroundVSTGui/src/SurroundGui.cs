@@ -190,7 +190,7 @@ namespace SurroundVSTGui
             if (speaker == -1)
                 return;
             surroundControl1.UpdateSpeakerState(speaker);
-
+            UpdateLFEMuteSolo();
         }
 
         private void lfeMuteSolo_Paint(object sender, PaintEventArgs e)

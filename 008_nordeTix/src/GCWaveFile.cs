@@ -29,5 +29,16 @@ class GCWaveFile : zalbeLia.IWaveFile
 		}
 	}
 
+	/// <summary>
+	/// The format as the file's header gives it, e.g. "44100 Hz 16 bit stereo".
+	/// </summary>
+	public virtual string Format
+	{
+		get
+		{
+			return Native.WaveFileFormatText(fileName);
+		}
+	}
+
 	#endregion
 }

@@ -17,6 +17,12 @@ unsafe internal partial class NavigatorZoom : zalbeLia.IZoom
 
 	virtual public zalbeLia.ITimeUnitSpan XRange
 	{
+		get
+		{
+			long left = (long) (zoomLevel->leftSeconds * Native.SamplingRate);
+			return new zalbeLia.MTimeUnitSpan(new zalbeLia.MTimeUnit(left), new zalbeLia.MTimeUnit(left + (long) (Native.ViewSeconds(zoomLevel) * Native.SamplingRate)));
+		}
+
 		set
 		{
 			ZoomController.ZoomCenterOn centerOn;
@@ -72,6 +78,11 @@ unsafe internal partial class NavigatorZoom : zalbeLia.IZoom
 
 	virtual public double Bottom
 	{
+		get
+		{
+			return Top + Native.ArrangeHeight;
+		}
+
 		set
 		{
 			double existingHeight = Bottom - Top;

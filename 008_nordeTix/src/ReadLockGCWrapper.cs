@@ -5,6 +5,15 @@ unsafe internal class ReadLockGCWrapper: ISongLock
 {
 	syleNex.Sync.ReadWriteLockWordTearing* underLying;
 
+	/// <summary>
+	/// Takes the song lock; Dispose releases it.
+	/// </summary>
+	public ReadLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underLying, int timeout)
+	{
+		this.underLying = underLying;
+		Native.LockRead(underLying, timeout);
+	}
+
 	void Unlock()
 	{
 		Native.UnlockRead(underLying);

@@ -27,6 +27,24 @@ internal unsafe class WaveFileRecoverer: IRecoverRawWaveFile
 		helper->offset = offset;
 	}
 
+	public virtual FlapWaveformat Waveformat
+	{
+		get
+		{
+			FlapWaveformat format = new FlapWaveformat();
+			format.nSamplesPerSec = helper->nSamplesPerSec;
+			format.nChannels = helper->nChannels;
+			format.bitFormat = helper->bitFormat;
+			return format;
+		}
+		set
+		{
+			helper->nSamplesPerSec = value.nSamplesPerSec;
+			helper->nChannels = value.nChannels;
+			helper->bitFormat = value.bitFormat;
+		}
+	}
+
 	public virtual int GetAudioDataOffset()
 	{
 		// The stored offset is cast to int, so values beyond int range would be cut.
@@ -35,6 +53,6 @@ internal unsafe class WaveFileRecoverer: IRecoverRawWaveFile
 
 	public virtual void Help()
 	{
-		Native.helpFile(1u, 74);
+		Native.ShowHelpTopic(1u, 74);
 	}
 }

@@ -5,6 +5,15 @@ unsafe internal class WriteLockGCWrapper: ISongLock
 {
 	syleNex.Sync.ReadWriteLockWordTearing* underLying;
 
+	/// <summary>
+	/// Takes the song lock; Dispose releases it.
+	/// </summary>
+	public WriteLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underLying, int timeout)
+	{
+		this.underLying = underLying;
+		Native.LockWrite(underLying, timeout);
+	}
+
 	void Unlock()
 	{
 		Native.UnlockWrite(underLying);

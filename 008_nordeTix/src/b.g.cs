@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using syriVo;
 using zalbeLia;
 using draviTra;
+using NativeControlsInterop;
 
     internal partial class Module1
         {

@@ -22,7 +22,7 @@ internal class syleNexManagedContext : sylenex
 		{
 			// A new wrapper is made on every read; callers should not expect the same object
 			// twice.
-			return new GCSong(Native.CurrentSong());
+			return new GCSong(Native.GetSong());
 		}
 	}
 }

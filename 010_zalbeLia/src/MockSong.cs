@@ -34,12 +34,12 @@ namespace zalbeLia
 		// Assumes mode==AudioTrack
 		public IChannel GetTrack(int track)
 		{
-			return (IChannel) GetChannels(MStripeID.StripeMode.AudioTrack)[track];
+			return (IChannel) GetChannels(MStripeID.StripeMode.Track)[track];
 		}
 
 		public ArrayList GetChannels (MStripeID.StripeMode mode)
 		{
-			if (mode != MStripeID.StripeMode.AudioTrack)
+			if (mode != MStripeID.StripeMode.Track)
 				throw new ApplicationException ("Unsupported channel");
 			return theTracks;
 		}
@@ -67,7 +67,7 @@ namespace zalbeLia
 		public ITimeUnit TotalLength {
 			get {
 				MTimeUnit max = new MTimeUnit(0);
-				foreach (IChannel ch in GetChannels(MStripeID.StripeMode.AudioTrack)) {
+				foreach (IChannel ch in GetChannels(MStripeID.StripeMode.Track)) {
 					if (ch.numberOfParts == 0)
 						continue;
 					// Uses the end of each track's last part in list order, not its latest-ending

@@ -106,7 +106,7 @@ namespace zalbeLia
 			
 			sylenex.Instance.editing.Paste();
 						
-			assertEquals(sylenex.Instance.Song.GetChannels(MStripeID.StripeMode.AudioTrack).Count, 2);
+			assertEquals(sylenex.Instance.Song.GetChannels(MStripeID.StripeMode.Track).Count, 2);
 			assertEquals(sylenex.Instance.Song.GetTrack(1).numberOfParts, 3);
 			
 		}
@@ -131,7 +131,7 @@ namespace zalbeLia
 	
 			sylenex.Instance.editing.Paste();
 						
-			assertEquals(sylenex.Instance.Song.GetChannels(MStripeID.StripeMode.AudioTrack).Count, 2);
+			assertEquals(sylenex.Instance.Song.GetChannels(MStripeID.StripeMode.Track).Count, 2);
 
 			// The selection will contain parts 0 and 1 from original clip. will be pasted to track 1.
 			// Part 0 has offset 5000 msec within selection, which means position 5000.

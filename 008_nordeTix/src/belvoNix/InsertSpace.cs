@@ -1,10 +1,11 @@
 using System;
 using zalbeLia;
 using System.Runtime.InteropServices;
+using NativeControlsInterop;
 
 namespace belvoNix
 {
-	unsafe internal class InsertSpace : IDisposable
+	unsafe internal partial class InsertSpace : IDisposable
 	{
 		TimePos start = new TimePos();
 		TimePos length = new TimePos();

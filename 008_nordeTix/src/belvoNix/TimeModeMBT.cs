@@ -74,18 +74,18 @@ namespace belvoNix
 
 		/// <summary>
 		/// Replaces the position's time unit with one parsed from MBT text. The old unit is deleted
-		/// first, so if parsing fails the position still holds the deleted pointer.
+		/// only once parsing succeeded, so text that does not parse leaves the position as it was.
 		/// </summary>
 		public override unsafe void SetFromString(ITimePos pos, string str)
 		{
 			TimePos gc = (TimePos) pos;
 
-			Native.Delete(gc.GetTimeUnit());
 			MBT* mbt = Native.MBTFromString(str);
 
 			if (mbt != null)
 			{
-				TimeUnit* gcTimeUnit = (TimeUnit*) Native.New((uint) sizeof(TimeUnit));
+				Native.delete(gc.GetTimeUnit());
+				TimeUnit* gcTimeUnit = (TimeUnit*) Native.@new((uint) sizeof(TimeUnit));
 				TimeUnit* timeUnit;
 				try
 				{
@@ -94,12 +94,12 @@ namespace belvoNix
 				}
 				catch
 				{
-					Native.Delete(gcTimeUnit);
+					Native.delete(gcTimeUnit);
 					throw;
 				}
 				gc.SetTimeUnit(timeUnit);
 
-				Native.Delete(mbt);
+				Native.delete(mbt);
 			}
 		}
 	}

@@ -43,6 +43,14 @@ namespace belvoNix
 			return TimeMode.GetModes();
 		}
 
+		/// <summary>
+		/// The time in the current mode's format, e.g. "2.1.0" in MBT.
+		/// </summary>
+		public override string ToString()
+		{
+			return CSamplesTime.Format(QD.TimeUnit_GetValue(timeUnit), ((TimeMode) currentTimeMode).GetOutType(), currentTimeMode.customFps);
+		}
+
 		#endregion
 		
 		private ITimeMode currentTimeMode;

@@ -61,6 +61,11 @@ namespace nordeTix
 
 	public class testFreezeMIDITrack : FreezeChannel
 	{
+		protected override string fileName
+		{
+			get { return "testFreezeMIDITrack.wav"; }
+		}
+
 		/// <summary>
 		/// Builds the MIDI track stripe id for track 0 and sets the freeze range to start at 4800
 		/// and be cut by 20000.
@@ -69,7 +74,7 @@ namespace nordeTix
 		{
 			// Raw native allocation; if the init call throws, the block is freed and the exception
 			// is rethrown so nothing leaks.
-			StripeIDType* id = (StripeIDType*) Native.New((uint) sizeof(StripeIDType));
+			StripeIDType* id = (StripeIDType*) Native.@new((uint) sizeof(StripeIDType));
 			StripeIDType* created;
 			try
 			{
@@ -79,7 +84,7 @@ namespace nordeTix
 			}
 			catch
 			{
-				Native.Delete(id);
+				Native.delete(id);
 				throw;
 			}
 			channelId = created;
@@ -90,12 +95,17 @@ namespace nordeTix
 
 	public class testFreezeInstrument : FreezeChannel
 	{
+		protected override string fileName
+		{
+			get { return "testFreezeInstrument.wav"; }
+		}
+
 		/// <summary>
 		/// Targets the first instrument output stripe (index 0) for freezing.
 		/// </summary>
 		protected override unsafe void setUpFreeze()
 		{
-			StripeIDType* id = (StripeIDType*) Native.New((uint) sizeof(StripeIDType));
+			StripeIDType* id = (StripeIDType*) Native.@new((uint) sizeof(StripeIDType));
 			StripeIDType* created;
 			try
 			{
@@ -103,7 +113,7 @@ namespace nordeTix
 			}
 			catch
 			{
-				Native.Delete(id);
+				Native.delete(id);
 				throw;
 			}
 			channelId = created;
@@ -114,13 +124,18 @@ namespace nordeTix
 
 	public class testFreezeInstrumentOutputToGroup : FreezeChannel
 	{
+		protected override string fileName
+		{
+			get { return "testFreezeInstrumentOutputToGroup.wav"; }
+		}
+
 		/// <summary>
 		/// Same instrument output stripe as testFreezeInstrument; the group routing comes from the
 		/// base class setup.
 		/// </summary>
 		protected override unsafe void setUpFreeze()
 		{
-			StripeIDType* id = (StripeIDType*) Native.New((uint) sizeof(StripeIDType));
+			StripeIDType* id = (StripeIDType*) Native.@new((uint) sizeof(StripeIDType));
 			StripeIDType* created;
 			try
 			{
@@ -128,7 +143,7 @@ namespace nordeTix
 			}
 			catch
 			{
-				Native.Delete(id);
+				Native.delete(id);
 				throw;
 			}
 			channelId = created;
@@ -146,22 +161,57 @@ namespace nordeTix
 		protected abstract unsafe std.u* GetTestFilename(std.u* path);
 	}
 
-	public class testPluginsLatencyCompensation : PluginsLatencyCompensationBase { }
-	public class testPluginsLatencyCompensationAuxGroup2 : PluginsLatencyCompensationBase { }
-	public class testPluginsLatencyCompensationGroupTrackSend : PluginsLatencyCompensationBase { }
-	public class testPluginsLatencyCompensationAuxSend : PluginsLatencyCompensationBase { }
-	public class testPluginsLatencyCompensationGroup2Tracks1Send : PluginsLatencyCompensationBase { }
+	public class testPluginsLatencyCompensation : PluginsLatencyCompensationBase
+	{
+		protected override unsafe std.u* GetTestFilename(std.u* path)
+		{
+			return Native.AppendFileName(path, "testPluginsLatencyCompensation.wav");
+		}
+	}
+	public class testPluginsLatencyCompensationAuxGroup2 : PluginsLatencyCompensationBase
+	{
+		protected override unsafe std.u* GetTestFilename(std.u* path)
+		{
+			return Native.AppendFileName(path, "testPluginsLatencyCompensationAuxGroup2.wav");
+		}
+	}
+	public class testPluginsLatencyCompensationGroupTrackSend : PluginsLatencyCompensationBase
+	{
+		protected override unsafe std.u* GetTestFilename(std.u* path)
+		{
+			return Native.AppendFileName(path, "testPluginsLatencyCompensationGroupTrackSend.wav");
+		}
+	}
+	public class testPluginsLatencyCompensationAuxSend : PluginsLatencyCompensationBase
+	{
+		protected override unsafe std.u* GetTestFilename(std.u* path)
+		{
+			return Native.AppendFileName(path, "testPluginsLatencyCompensationAuxSend.wav");
+		}
+	}
+	public class testPluginsLatencyCompensationGroup2Tracks1Send : PluginsLatencyCompensationBase
+	{
+		protected override unsafe std.u* GetTestFilename(std.u* path)
+		{
+			return Native.AppendFileName(path, "testPluginsLatencyCompensationGroup2Tracks1Send.wav");
+		}
+	}
 	public class testPluginsLatencyCompensationFreeze : TestCaseOld { }
 
 	public class testFreezeMIDITrackOutputToGroup : FreezeChannel
 	{
+		protected override string fileName
+		{
+			get { return "testFreezeMIDITrackOutputToGroup.wav"; }
+		}
+
 		/// <summary>
 		/// MIDI track 0 stripe id, allocated and freed on failure the same way as
 		/// testFreezeMIDITrack.
 		/// </summary>
 		protected override unsafe void setUpFreeze()
 		{
-			StripeIDType* id = (StripeIDType*) Native.New((uint) sizeof(StripeIDType));
+			StripeIDType* id = (StripeIDType*) Native.@new((uint) sizeof(StripeIDType));
 			StripeIDType* created;
 			try
 			{
@@ -169,7 +219,7 @@ namespace nordeTix
 			}
 			catch
 			{
-				Native.Delete(id);
+				Native.delete(id);
 				throw;
 			}
 			channelId = created;

@@ -32,10 +32,10 @@ namespace nordeTix
 		public unsafe void test()
 		{
 			SetupSong();
-			Native.SelectAllTracks(Native.GetSelection(Native.CurrentSong()), true);
-			Native.SelectTrack(Native.GetSelection(Native.CurrentSong()), 0, false, false);
+			Native.SelectAllTracks(Native.GetSelection(Native.GetSong()), true);
+			Native.SelectTrack(Native.GetSelection(Native.GetSong()), 0, false, false);
 			DoCut();
-			assertEquals(Native.TrackCount(Native.CurrentSong()), 1);
+			assertEquals(Native.TrackCount(Native.GetSong()), 1);
 		}
 
 		public void test2tracks()

@@ -24,38 +24,38 @@ internal unsafe class DelegateTarget
 
 	public void Tutorial()
 	{
-		Native.helpFile(1u, 30);
+		Native.ShowHelpTopic(1u, 30);
 	}
 
 	public void RecordingSettingsHelp()
 	{
-		Native.helpFile(1u, 75);
+		Native.ShowHelpTopic(1u, 75);
 	}
 
 	public void OnClose()
 	{
 		// Closes the prompt window held by the native parent, which must outlive this target.
-		Native.CloseWindow(&parent->window);
+		Native.WpfWindowHandle_CloseWindow(&parent->window);
 	}
 
 	public void OnLoadAtStartupToggled(bool state)
 	{
 		// Creates the configuration on first use so the toggle always has somewhere to be stored.
-		if (Native.Config == null)
+		if (Native.configurationSingleton == null)
 		{
-			Configuration* config = (Configuration*) Native.New((uint) sizeof(Configuration));
+			Configuration* config = (Configuration*) Native.@new((uint) sizeof(Configuration));
 			Configuration* created;
 			try
 			{
-				created = (config != null) ? Native.ConfigurationInit(config) : null;
+				created = (config != null) ? Native.Configuration_Construct(config) : null;
 			}
 			catch
 			{
-				Native.Delete(config);
+				Native.delete(config);
 				throw;
 			}
-			Native.Config = created;
+			Native.configurationSingleton = created;
 		}
-		Native.Config->contextualParams.loadSylenexSampleStart = state;
+		Native.configurationSingleton->contextualParams.loadSylenexSampleStart = state;
 	}
 }

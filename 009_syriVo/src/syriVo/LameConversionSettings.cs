@@ -229,10 +229,12 @@ namespace syriVo
                     break;
             }
             encodingMode.SetParent(this);
-            // The TrackBar clamps Value when Maximum drops below it, so positions stay valid
-            // across modes. The quality range is 13 for CBR, VBR and ABR and 8 for presets.
+            // Mono's TrackBar does not clamp Value when Maximum drops below it, so the quality
+            // position is clamped here to stay valid across modes (13 in the preset table would
+            // index past its end). The quality range is 13 for CBR, VBR and ABR and 8 for presets.
             trackBarQuality.Minimum = 0;
             trackBarQuality.Maximum = encodingMode.GetQualityRange();
+            trackBarQuality.Value = Math.Min(trackBarQuality.Value, trackBarQuality.Maximum);
             trackBarMaxBitrate.Minimum = 0;
             trackBarMaxBitrate.Maximum = CBRBitrates.Length-1;
             trackBarVbrAbr.Minimum = 0;

@@ -132,7 +132,7 @@ namespace zalbeLia.SignalPathGraph
 		    foreach (Node n in graphNode.GetChildren(s))
 		    {
 		    	if (n != null)
-		        	maxDepth = Math.Max(myDepth+1, myDepth+GetSubtreeMaxDepth(graphNode, n));
+		        	maxDepth = Math.Max(maxDepth, myDepth+GetSubtreeMaxDepth(graphNode, n));
 		    }
 		    
 		    return maxDepth;

@@ -1,0 +1,11 @@
+using System;
+
+namespace zalbeLia
+{
+	/// <summary>
+	/// A read or write lock on the song, released by Dispose.
+	/// </summary>
+	public interface ISongLock : IDisposable
+	{
+	}
+}
