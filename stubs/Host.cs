@@ -85,6 +85,14 @@ unsafe partial class Module1
 		}
 	}
 
+	/// <summary>Closes a WPF window record if it still holds a window. Under Mono there is no WPF,
+	/// so the close is reached only when a window was made.</summary>
+	internal static void CloseWindow(syleNex.UI.WpfWindowHandle* window)
+	{
+		if (!WpfWindowHandle_IsClosed(window))
+			WpfWindowHandle_CloseWindow(window);
+	}
+
 	// ---- observers ------------------------------------------------------------------------------
 	internal static void ZoomController_attach(ZoomController* zoom, ZoomObserver* observer)
 	{

@@ -35,7 +35,7 @@ internal unsafe class DelegateTarget
 	public void OnClose()
 	{
 		// Closes the prompt window held by the native parent, which must outlive this target.
-		Native.WpfWindowHandle_CloseWindow(&parent->window);
+		Native.CloseWindow(&parent->window);
 	}
 
 	public void OnLoadAtStartupToggled(bool state)

@@ -23,7 +23,7 @@ namespace syriVo
 
 		static FormDeleteWavefiles()
 		{
-			// A missing or unreadable file leaves the default (move to the recycle bin).
+			// A missing file, or one without a true/false value, leaves the default (recycle bin).
 			if (File.Exists(SettingsFile))
 				bool.TryParse(File.ReadAllText(SettingsFile).Trim(), out deletePermanently);
 		}
