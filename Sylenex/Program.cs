@@ -174,7 +174,7 @@ static unsafe class Program
 	{
 		byte* s = (byte*) Module1.@new((uint) sizeof(syleNex.Mp3ConversionSettings));
 		int[] offsets = { 196, 200, 204, 212, 216, 220, 228, 232 };
-		int[] values = { 1, 128, 320, 1, 2, 160, 0, 2 };
+		int[] values = { 2, 128, 320, 2, 2, 160, 0, 2 };
 		string[] names = { "stereo mode", "bit rate", "max bit rate", "VBR mode", "VBR quality", "ABR rate", "preset id", "channels" };
 		for (int i = 0; i < offsets.Length; i++)
 			*(int*) (s + offsets[i]) = values[i];
