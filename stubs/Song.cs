@@ -349,11 +349,21 @@ unsafe partial class Module1
 	/// clipboard.</summary>
 	internal static void EditCut(Song* song, long from, long to)
 	{
+		ToClipboard(song, from, to, true);
+	}
+
+	internal static void EditCopy(Song* song, long from, long to)
+	{
+		ToClipboard(song, from, to, false);
+	}
+
+	static void ToClipboard(Song* song, long from, long to, bool remove)
+	{
 		NativeSong s = SongData(song);
 		s.clipboard.Clear();
 		s.clipboardStart = from;
 		foreach (NativeTrack t in s.EditTracks())
-			s.clipboard.Add(t.Cut(from, to, true));
+			s.clipboard.Add(t.Cut(from, to, remove));
 		s.Changed();
 	}
 
@@ -367,16 +377,6 @@ unsafe partial class Module1
 		foreach (NativeTrack t in s.tracks.FindAll(t => t.selected))
 			s.clipboard.Add(t.Cut(0, long.MaxValue, true));
 		s.tracks.RemoveAll(t => t.selected);
-		s.Changed();
-	}
-
-	internal static void EditCopy(Song* song, long from, long to)
-	{
-		NativeSong s = SongData(song);
-		s.clipboard.Clear();
-		s.clipboardStart = from;
-		foreach (NativeTrack t in s.EditTracks())
-			s.clipboard.Add(t.Cut(from, to, false));
 		s.Changed();
 	}
 
