@@ -1,10 +1,9 @@
-using System;
 using zalbeLia;
 
 /// <summary>
-/// An ITimeUnit over a native time unit, which it owns and frees on Dispose.
+/// An ITimeUnit over a native time unit of its own.
 /// </summary>
-unsafe internal class GCTimeUnit : ITimeUnit, IDisposable
+unsafe internal class GCTimeUnit : ITimeUnit
 {
 	TimeUnit* timeUnit;
 
@@ -37,11 +36,5 @@ unsafe internal class GCTimeUnit : ITimeUnit, IDisposable
 	public override string ToString()
 	{
 		return Time.ToString();
-	}
-
-	public void Dispose()
-	{
-		Native.TimeUnitDestroy(ref timeUnit);
-		GC.SuppressFinalize(this);
 	}
 }

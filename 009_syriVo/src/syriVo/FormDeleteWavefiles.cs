@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Windows.Forms;
 
@@ -17,7 +16,7 @@ namespace syriVo
 		{
 			get
 			{
-				return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Sylenex"), "DeleteWavefiles.txt");
+				return Path.Combine(draviTra.FormMessage.SettingsFolder, "DeleteWavefiles.txt");
 			}
 		}
 
@@ -30,7 +29,6 @@ namespace syriVo
 
 		public static void SaveSettings()
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
 			File.WriteAllText(SettingsFile, deletePermanently.ToString());
 		}
 	}
