@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using zalbeLia;
 
@@ -12,7 +13,7 @@ using zalbeLia;
 /// </summary>
 static unsafe class Program
 {
-	static readonly string[] Commands = { "navigator", "signalpath", "insert", "mp3", "lame", "cdrip", "surround", "about", "tests", "recover" };
+	static readonly string[] Commands = { "navigator", "signalpath", "insert", "mp3", "lame", "cdrip", "surround", "about", "tests", "recover", "ask", "startup" };
 
 	[STAThread]
 	static int Main(string[] args)
@@ -24,7 +25,7 @@ static unsafe class Program
 		}
 		string command = args[0];
 		int firstFile = command == "cdrip" ? 2 : command == "tests" && args.Length > 1 && args[1] == "auto" ? 2 : 1;
-		if (command == "recover")
+		if (command == "recover" || command == "ask")
 			firstFile = args.Length;
 		if (command == "cdrip" && (args.Length < 2 || !Directory.Exists(args[1])))
 		{
@@ -55,6 +56,7 @@ static unsafe class Program
 		finally
 		{
 			UsageStatistics.Instance.Serialize(statistics);
+			Module1.SaveManagedSettings();
 			Console.WriteLine("Usage statistics: " + UsageStatistics.Instance.NumPlaybacks + " playbacks, " + UsageStatistics.Instance.SongsLoaded + " songs loaded, " + UsageStatistics.Instance.NumRecordings + " recordings");
 		}
 	}
@@ -132,6 +134,10 @@ static unsafe class Program
 				break;
 			case "recover":
 				return Recover(args);
+			case "ask":
+				return Ask(args);
+			case "startup":
+				return Startup(main);
 		}
 		return 0;
 	}
@@ -185,6 +191,53 @@ static unsafe class Program
 		}
 		for (int i = 0; i < offsets.Length; i++)
 			Console.WriteLine(names[i] + ": " + *(int*) (s + offsets[i]));
+		return 0;
+	}
+
+	/// <summary>
+	/// The native question box: its record holds a GC handle of the form at +92.
+	/// </summary>
+	static int Ask(string[] args)
+	{
+		if (args.Length < 2)
+		{
+			Console.Error.WriteLine("Usage: Sylenex.exe ask <question>");
+			return 2;
+		}
+		AskMessageManaged* dialog = NewAskMessage(args[1]);
+		Module1.AskMessageManaged_SetType(dialog);
+		Module1.AskMessageManaged_ShowDialog(dialog);
+		Console.WriteLine("Answer: " + (DialogResult) Module1.AskMessageManaged_get_Result(dialog));
+		Console.WriteLine("Do not ask again: " + (Module1.AskMessageManaged_get_DoNotAskAgainChecked(dialog) ? "ticked" : "not ticked"));
+		return 0;
+	}
+
+	internal static AskMessageManaged* NewAskMessage(string question)
+	{
+		AskMessageManaged* dialog = (AskMessageManaged*) Module1.@new((uint) sizeof(AskMessageManaged));
+		*(int*) ((byte*) dialog + 92) = GCHandle.ToIntPtr(GCHandle.Alloc(new syriVo.AskMessage(question))).ToInt32();
+		return dialog;
+	}
+
+	/// <summary>
+	/// The startup screen, shown when the program starts without a song; it is WPF.
+	/// </summary>
+	static int Startup(Form main)
+	{
+		try
+		{
+			if (Module1.EmptyProjectPrompt_Construct() == null)
+			{
+				Console.WriteLine("The startup screen is turned off in the configuration");
+				return 0;
+			}
+		}
+		catch (Exception e) when (e is FileNotFoundException || e is TypeLoadException)
+		{
+			Console.Error.WriteLine("The startup screen is WPF, which runs on Windows only");
+			return 1;
+		}
+		Application.Run(main);
 		return 0;
 	}
 

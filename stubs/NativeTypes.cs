@@ -39,6 +39,8 @@ internal struct DeleteWavefile { }
 internal struct StreamingSpeedAndDirection { }
 internal struct CProgressShowStatusbar { }
 internal struct AudioDriverList { }
+/// <summary>+92: GC handle of the AskMessage form.</summary>
+[StructLayout(LayoutKind.Sequential, Size = 96)]
 internal struct AskMessageManaged { }
 internal struct NewProjectDispatch { }
 internal struct HWND__ { }

@@ -147,6 +147,9 @@ namespace Tests
 		public void UnreadableTrackIsNotImportedAndKeepsTheQueue()
 		{
 			string queued = Path.Combine(disc, "01.wav");
+			// A failed track reaches no dialog work, so the batch is held here until the path is queued.
+			var queuedYet = new System.Threading.ManualResetEventSlim();
+			controller.OnFileCreated = f => { queuedYet.Wait(5000); lock (created) created.Add(f); };
 
 			RunDialog(new[] { 2 }, dialog =>
 			{
@@ -154,6 +157,7 @@ namespace Tests
 				File.WriteAllText(Path.Combine(disc, "03.wav"), "scratched");
 				dialog.ImportSelected(true);
 				Assert.True(controller.EnqueueIsAlreadyExtracting(queued));
+				queuedYet.Set();
 			}, () => true);
 
 			Assert.Equal(new[] { basePath + "AudioCDTrack3.wav" }, created);
