@@ -226,11 +226,7 @@ static unsafe class Program
 	{
 		try
 		{
-			if (Module1.EmptyProjectPrompt_Construct() == null)
-			{
-				Console.WriteLine("The startup screen is turned off in the configuration");
-				return 0;
-			}
+			Module1.EmptyProjectPrompt_Construct();
 		}
 		catch (Exception e) when (e is FileNotFoundException || e is TypeLoadException)
 		{

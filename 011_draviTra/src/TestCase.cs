@@ -71,11 +71,7 @@ namespace draviTra
 				}
 				catch (Exception e)
 				{
-					if (e is TargetInvocationException && e.InnerException != null)
-						e = e.InnerException;
-					TestResultInfo t = new TestResultInfo(GetType(), m, e.Message);
-					result.CheckIfWantToBreakIntoDebugger(t);
-					result.addFailure(t);
+					AddFailure(result, GetType(), m, e);
 				}
 			}
 		}
@@ -109,6 +105,19 @@ namespace draviTra
 				equal = Equals(a, b);
 			if (!equal)
 				throw new TestException(message + ": " + a + " != " + b);
+		}
+
+		/// <summary>
+		/// Reports a thrown exception as a failure with its message; a reflection call's wrapper
+		/// gives way to the exception inside it.
+		/// </summary>
+		internal static void AddFailure(ITestResult result, Type type, MethodInfo method, Exception e)
+		{
+			if (e is TargetInvocationException && e.InnerException != null)
+				e = e.InnerException;
+			TestResultInfo t = new TestResultInfo(type, method, e.Message);
+			result.CheckIfWantToBreakIntoDebugger(t);
+			result.addFailure(t);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 
 namespace draviTra
 {
@@ -40,11 +39,7 @@ namespace draviTra
 			}
 			catch (Exception e)
 			{
-				if (e is TargetInvocationException && e.InnerException != null)
-					e = e.InnerException;
-				TestResultInfo t = new TestResultInfo(GetType(), null, e.Message);
-				result.CheckIfWantToBreakIntoDebugger(t);
-				result.addFailure(t);
+				TestCase.AddFailure(result, GetType(), null, e);
 			}
 		}
 	}
