@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using WELDAZO.Tools.ScrollerAbout;
 using Xunit;
 
@@ -30,6 +32,28 @@ namespace Tests
 				scroller.Yoffset = -4;
 				Assert.Equal(new float[] { 0, 23, 128 }, Offsets(scroller));
 			}
+		}
+
+		[Fact]
+		public void ControlSmallerThanItsMarginsAndFileBitmapsKeepTheirLayout()
+		{
+			string file = Path.GetTempFileName();
+			using (var scroller = new ctlScrollAbout())
+			using (var small = new Bitmap(10, 18))
+			{
+				// Margins 30/20 leave nothing of 40 x 30, yet resizing must not throw.
+				scroller.Size = new Size(40, 30);
+				scroller.Size = new Size(300, 300);
+
+				// A file bitmap is drawn at the size asked for, height 40 and width 20 here, as
+				// the layout (0, 40 + 20) counts it.
+				small.Save(file, ImageFormat.Png);
+				scroller.AddDisplayBitmap(file, 40, 20);
+				scroller.AddDisplayBitmap(small, 0);
+				Assert.Equal(new Size(20, 40), scroller.DisplayItems[0].DisplayBitmap.Size);
+				Assert.Equal(new float[] { 0, 60 }, Offsets(scroller));
+			}
+			File.Delete(file);
 		}
 
 		static float[] Offsets(ctlScrollAbout scroller)

@@ -144,6 +144,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SavedTrackGoesToThePathChosenInTheSaveDialog()
+		{
+			string chosen = Path.Combine(folder, "chosen.wav");
+			// Mono's save dialog: a form titled "Save As" with the proposed name in a combo box.
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				Form save = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Text == "Save As");
+				if (save == null)
+					return;
+				timer.Dispose();
+				save.Controls.OfType<ComboBox>().Single(c => c.Text == "track02.wav").Text = chosen;
+				save.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+			};
+
+			RunDialog(new[] { 1 }, dialog =>
+			{
+				timer.Start();
+				dialog.ImportSelected(false);
+			}, () => created.Count == 1);
+
+			Assert.Equal(new[] { chosen }, created);
+			Assert.Equal(File.ReadAllBytes(Path.Combine(disc, "02.wav")), File.ReadAllBytes(chosen));
+			Assert.Empty(imported);
+		}
+
+		[Fact]
 		public void UnreadableTrackIsNotImportedAndKeepsTheQueue()
 		{
 			string queued = Path.Combine(disc, "01.wav");

@@ -91,8 +91,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AssertEqualsComparesTimeUnitsByTime()
+		public void TimeUnitsCompareByTime()
 		{
+			Assert.True(new MTimeUnit(10000).Equals(new MTimeUnit(10000)));
+			Assert.False(new MTimeUnit(5000).Equals(new MTimeUnit(10000)));
+			var names = new Dictionary<MTimeUnit, string> { { new MTimeUnit(44100), "1 s" } };
+			Assert.True(names.ContainsKey(new MTimeUnit(44100)));
+
 			RecordingListener listener = Run(new TimeUnitCase(), new TestResult());
 
 			Assert.Contains("success TimeUnitCase.testSameTime ", listener.events);

@@ -43,13 +43,12 @@ namespace zalbeLia
         }
 
         /// <summary>
-        /// Any ITimeUnit type is accepted, but the comparison uses reference equality, so two units
-        /// with the same Time are not equal unless they are the same object.
+        /// Any ITimeUnit type is accepted; two units are equal when their Time is.
         /// </summary>
         public override bool Equals (object o)
         {
             if ( !( o is ITimeUnit)) return false;
-            return this == (ITimeUnit) o;
+            return Time == ((ITimeUnit) o).Time;
         }
 
         public override string ToString ()

@@ -355,10 +355,10 @@ namespace WELDAZO.Tools.ScrollerAbout
             // The old buffer is released before it is replaced, because this runs on every resize.
             if (m_TempDrawing != null) m_TempDrawing.Dispose();
             // The buffer is the client size minus the margins on both sides. For example, 300 x
-            // 200 with margins 30/20 gives 240 x 160. Both dimensions must stay positive, or the
-            // Bitmap constructor throws.
-            m_TempDrawing = new Bitmap(this.Width - (2 * m_XMargin),
-                                       this.Height - (2 * m_YMargin),
+            // 200 with margins 30/20 gives 240 x 160. A control smaller than its margins gets a
+            // buffer of 1 pixel, since the Bitmap constructor throws on a size below that.
+            m_TempDrawing = new Bitmap(Math.Max(1, this.Width - (2 * m_XMargin)),
+                                       Math.Max(1, this.Height - (2 * m_YMargin)),
                                        System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             // reset current state
             tmeScrolling.Enabled = x;
@@ -375,6 +375,9 @@ namespace WELDAZO.Tools.ScrollerAbout
         {
             int strYoffset;
             bool IsSomethingInThePage = true;
+            // Items are drawn inside the margins, in the area the buffer size describes.
+            tmpGraphics.TranslateTransform(m_XMargin, m_YMargin);
+            tmpGraphics.SetClip(new Rectangle(0, 0, m_TempDrawing.Width, m_TempDrawing.Height));
             for (int i = 0; i < m_DisplayObject.Count; i++)
             {
                 // Both values are truncated separately before subtracting. For example, offset
@@ -389,7 +392,7 @@ namespace WELDAZO.Tools.ScrollerAbout
                 }
                 else
                 {
-                    // Text is drawn at x = 0 of the control with the item's own font and brush.
+                    // Text is drawn at the left margin with the item's own font and brush.
                     tmpGraphics.DrawString(m_DisplayObject[i].Text,
                                             m_DisplayObject[i].DisplayFont,
                                             m_DisplayObject[i].TextColor,
@@ -548,9 +551,12 @@ namespace WELDAZO.Tools.ScrollerAbout
 
         public clsDisplayObject(string fileName, int bmpWidth, int bmpHeight)
         {
-            // Loads the image from disk. The stored display height is the bmpHeight argument, not
-            // the file's pixel height.
-            _bitmap = new Bitmap(fileName);
+            // Loads the image from disk and scales it to bmpWidth x bmpHeight, the size it is laid
+            // out and drawn at. The file is closed again at once.
+            using (Bitmap file = new Bitmap(fileName))
+            {
+                _bitmap = new Bitmap(file, bmpWidth, bmpHeight);
+            }
             _bitmapHeight = bmpHeight;
             _bitmapWidth = bmpWidth;
             _displayHeight = bmpHeight;

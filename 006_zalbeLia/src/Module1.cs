@@ -690,10 +690,13 @@ unsafe partial class Module1
 		// The decoder is finished before the wave file is closed, so no write callback can reach a
 		// wave file that is already closed.
 		DecoderFinish((global::FLAC.Decoder.File*)flacFile);
-		// The wave pointer is read again after closing rather than reused, and the buffer call
-		// only runs when it is non-null. A decoder that never delivered a frame therefore skips
-		// it.
-		CloseWaveFile(*(CFileWave**)((nint)flacFile + 8));
+		// The wave pointer is read again after closing rather than reused, and the close and
+		// buffer calls only run when it is non-null. A decoder that never delivered a frame
+		// therefore skips both.
+		if (*(CFileWave**)((nint)flacFile + 8) != null)
+		{
+			CloseWaveFile(*(CFileWave**)((nint)flacFile + 8));
+		}
 		var waveFile = *(CFileWave**)((nint)flacFile + 8);
 		if (waveFile != null)
 		{

@@ -105,7 +105,7 @@ unsafe internal partial class NavigatorZoom : zalbeLia.IZoom
 
 	virtual public void ZoomOut()
 	{
-		Native.zoom(zoomLevel, false, ZoomController.ZoomCenterOn.rightEdge);
+		Native.zoom(zoomLevel, false, ZoomController.ZoomCenterOn.center);
 		Native.zoomChannels(zoomLevel, false);
 		Native.generateInvalidateMessages(zoomLevel, false);
 	}

@@ -164,32 +164,36 @@ using NativeControlsInterop;
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool PromptForLameMessage()
         {
-            PromptForLame prompt = new PromptForLame();
-            prompt.ShowDialog(new Win32Window(hwind));
-            return prompt.clickedOnLocate;
+            using (PromptForLame prompt = new PromptForLame())
+            {
+                prompt.ShowDialog(new Win32Window(hwind));
+                return prompt.clickedOnLocate;
+            }
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool PromptForLameConversionSettings(syleNex.Mp3ConversionSettings *s)
         {
-            LameConversionSettings settingsForm = new LameConversionSettings();
-            settingsForm.NumOfChannels = *(int*)((byte*)s + 232);
-            settingsForm.VbrModeSetting = (LameConversionSettings.VbrMode)(*(int*)((byte*)s + 212));
-            settingsForm.BitRate = *(int*)((byte*)s + 200);
-            settingsForm.VbrQuality = *(int*)((byte*)s + 216);
-            settingsForm.AbrBps = *(int*)((byte*)s + 220);
-            settingsForm.PresetId = *(int*)((byte*)s + 228);
-            settingsForm.MaxBitRate = *(int*)((byte*)s + 204);
-            settingsForm.CurrentStereoMode = (LameConversionSettings.StereoMode)(*(int*)((byte*)s + 196));
-            settingsForm.ShowDialog(new Win32Window(hwind));
-            *(int*)((byte*)s + 200) = settingsForm.BitRate;
-            *(int*)((byte*)s + 216) = settingsForm.VbrQuality;
-            *(int*)((byte*)s + 212) = (int)settingsForm.VbrModeSetting;
-            *(int*)((byte*)s + 220) = settingsForm.AbrBps;
-            *(int*)((byte*)s + 228) = settingsForm.PresetId;
-            *(int*)((byte*)s + 204) = settingsForm.MaxBitRate;
-            *(int*)((byte*)s + 196) = (int)settingsForm.CurrentStereoMode;
-            return settingsForm.DialogResult == DialogResult.OK;
+            using (LameConversionSettings settingsForm = new LameConversionSettings())
+            {
+                settingsForm.NumOfChannels = *(int*)((byte*)s + 232);
+                settingsForm.VbrModeSetting = (LameConversionSettings.VbrMode)(*(int*)((byte*)s + 212));
+                settingsForm.BitRate = *(int*)((byte*)s + 200);
+                settingsForm.VbrQuality = *(int*)((byte*)s + 216);
+                settingsForm.AbrBps = *(int*)((byte*)s + 220);
+                settingsForm.PresetId = *(int*)((byte*)s + 228);
+                settingsForm.MaxBitRate = *(int*)((byte*)s + 204);
+                settingsForm.CurrentStereoMode = (LameConversionSettings.StereoMode)(*(int*)((byte*)s + 196));
+                settingsForm.ShowDialog(new Win32Window(hwind));
+                *(int*)((byte*)s + 200) = settingsForm.BitRate;
+                *(int*)((byte*)s + 216) = settingsForm.VbrQuality;
+                *(int*)((byte*)s + 212) = (int)settingsForm.VbrModeSetting;
+                *(int*)((byte*)s + 220) = settingsForm.AbrBps;
+                *(int*)((byte*)s + 228) = settingsForm.PresetId;
+                *(int*)((byte*)s + 204) = settingsForm.MaxBitRate;
+                *(int*)((byte*)s + 196) = (int)settingsForm.CurrentStereoMode;
+                return settingsForm.DialogResult == DialogResult.OK;
+            }
         }
 
         [DebuggerStepThrough]

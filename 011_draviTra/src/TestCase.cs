@@ -93,8 +93,8 @@ namespace draviTra
 		}
 
 		/// <summary>
-		/// Time units are equal when their Time is (MTimeUnit.Equals compares references); other
-		/// values by Equals. The message gets both values appended, e.g. "Part offset == 20000: 15000 != 20000".
+		/// Time units are equal when their Time is, whatever their type; other values by Equals.
+		/// The message gets both values appended, e.g. "Part offset == 20000: 15000 != 20000".
 		/// </summary>
 		public void assertEquals(object a, object b, string message)
 		{

@@ -23,9 +23,10 @@ namespace draviTra
             try
             {
                 XmlSerializer ser = new XmlSerializer(typeof(TesterConfiguration));
-                FileStream stream = new FileStream(fileName, FileMode.Open);
-                t = (TesterConfiguration)ser.Deserialize(stream);
-                stream.Close();
+                using (FileStream stream = new FileStream(fileName, FileMode.Open))
+                {
+                    t = (TesterConfiguration)ser.Deserialize(stream);
+                }
                 return t;
             }
             catch (FileNotFoundException)
