@@ -60,5 +60,31 @@ namespace Tests
 			// Escape keeps the rate the box was opened with.
 			Assert.Equal(30, GetFpsTyping("12", Keys.Escape));
 		}
+
+		[Fact]
+		public void TimeBoxKeepsItsModeWhenTheRateBoxClosesWithoutARate()
+		{
+			ITimePos pos = new syleNexFactory().TimePos(0);
+			using (var owner = new Form())
+			using (var box = new TimeUnitBox())
+			using (var timer = new Timer { Interval = 50 })
+			{
+				owner.Controls.Add(box);
+				box.TheTime = pos;
+				ITimeMode before = pos.timeMode;
+				// Closed without Enter, Escape or a click outside: no rate, so GetFps throws.
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+						if (f is CustomFpsBox)
+							f.Close();
+				};
+				timer.Start();
+				var combo = (ComboBox)typeof(TimeUnitBox).GetField("comboModes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+				combo.SelectedIndex = combo.Items.Count - 1;
+				Assert.Equal("Custom", ((ITimeMode)pos.GetTimeModes()[combo.Items.Count - 1]).name);
+				Assert.Same(before, pos.timeMode);
+			}
+		}
 	}
 }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
+using zalbeLia;
 using zalbeLia.SignalPathGraph;
 
 namespace Tests
@@ -54,6 +57,25 @@ namespace Tests
 			Assert.Equal(new List<Node> { bus }, sub.GetRootNodes());
 			Assert.Equal(new List<Node> { t1, null, null }, sub.GetChildren(bus));
 			Assert.Equal(2, GraphNode.GetSubtreeMaxDepth(sub, bus));
+		}
+
+		[Fact]
+		public void SignalPathSizedBeforeItsGraphTakesAPressWithNoHandler()
+		{
+			using (var path = new syriVo.SignalPath())
+			{
+				// A docked window can be sized before it has a graph.
+				path.Size = new System.Drawing.Size(300, 200);
+				Node master = N("master"), t1 = N("t1");
+				master.Id = new ManagedStripeID(MStripeID.StripeMode.Master, 0);
+				t1.Id = new ManagedStripeID(MStripeID.StripeMode.Track, 0);
+				GraphNode g = new GraphNode();
+				Link(g, t1, master);
+				path.Graph = g;
+				// A press on the master's box, with nobody listening for the selection.
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(path, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 150, 50, 0) });
+			}
 		}
 	}
 }

@@ -183,11 +183,13 @@ namespace syriVo
                 if (encodingMode != null)
                     GetProperties();
                 // Changing the index raises comboBoxMode_SelectedIndexChanged, which sets this
-                // property again. The nested pass runs fully before Init below runs a second time.
+                // property again. The nested pass runs fully before Init below runs a second time,
+                // and ApplyProperties then undoes its slider fixes, so they are made again here.
                 comboBoxMode.SelectedIndex = (int)value;
                 Init(value);
 
                 ApplyProperties();
+                encodingMode.CheckQualitiesConsistency();
                 UpdateDescription();
             }
         }

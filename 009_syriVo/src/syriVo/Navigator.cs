@@ -587,8 +587,9 @@ namespace syriVo
 
 			// Background
 
-			g.FillRectangle(new SolidBrush(ToolWindowUtils.GetBackgroundColor()), 
-				new Rectangle(0, 0, Width, Height));
+			using (Brush background = new SolidBrush(ToolWindowUtils.GetBackgroundColor()))
+				g.FillRectangle(background, 
+					new Rectangle(0, 0, Width, Height));
 		
 			// Init drawing parameters
 		
@@ -645,7 +646,8 @@ namespace syriVo
 					RectangleF rect = new RectangleF(TimeToX(item.Offset), 
 						(float)currentHeight, 
 						TimeToX(item.Length)/item.Speed - 1, (float)realHeight - 1);
-					g.FillRectangle(ChannelBrush(ch), rect);
+					using (Brush brush = ChannelBrush(ch))
+						g.FillRectangle(brush, rect);
 					g.DrawRectangle(Pens.Black, rect.Left, rect.Top, rect.Width, rect.Height);
 				}
 				currentHeight += realHeight;
@@ -702,6 +704,9 @@ namespace syriVo
 			// Handles are painted after the frame so they sit on top of it.
 			foreach (BoxHandle handle in boxHandles)
 				g.FillRectangle(subBrush, handle.Rect);
+			pen.Dispose();
+			brush.Dispose();
+			subBrush.Dispose();
 		}
 
 		private void ShowTimeCursor(Graphics g)

@@ -42,7 +42,7 @@ namespace syriVo
 		{
 			if (n.Rect.Contains(position))
 			{
-				OnChannelSelected(n.node.Id);
+				OnChannelSelected?.Invoke(n.node.Id);
 				return true;
 			}
 			return false;
@@ -176,7 +176,8 @@ namespace syriVo
 		private void SignalPath_Paint(object sender, PaintEventArgs e)
 		{
 			Graphics g = e.Graphics;
-			g.FillRectangle(new SolidBrush(ToolWindowUtils.GetBackgroundColor()), new Rectangle(0, 0, Width, Height));
+			using (Brush background = new SolidBrush(ToolWindowUtils.GetBackgroundColor()))
+				g.FillRectangle(background, new Rectangle(0, 0, Width, Height));
 			g.SmoothingMode = SmoothingMode.HighQuality;
 			{
 				// Group boxes are drawn first, sub-channel boxes over them, then connections on
@@ -305,7 +306,7 @@ namespace syriVo
 			// Rect must be set before relayout because positions are computed from it. Relayout
 			// overwrites positions set by dragging.
 			superLayout.Rect = new RectangleF(0, 0, this.Width, this.Height);
-			if (AutoLayout)
+			if (AutoLayout && superGraph != null)
 				CreateSuperLayout();
 
 			Invalidate();

@@ -40,7 +40,7 @@ namespace zalbeLia
 
 		public static int GetFps(System.Windows.Forms.Control formParent, Control parent, int existingFps)
 		{
-			CustomFpsBox customSlider = new CustomFpsBox();
+			using CustomFpsBox customSlider = new CustomFpsBox();
 			customSlider.theLocation = formParent.PointToScreen(parent.Location);
 			customSlider.theSize = parent.Size;
 			customSlider.existingFps = existingFps;

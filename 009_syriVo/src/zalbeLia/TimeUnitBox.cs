@@ -158,6 +158,7 @@ namespace zalbeLia
 				{
 					// Rebuilding resets the selection to the mode theTime currently holds.
 					UpdateTimeModes();
+					return;
 				}
 			}
 			theTime.timeMode = tm;
