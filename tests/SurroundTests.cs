@@ -68,6 +68,50 @@ namespace Tests
 			}
 		}
 
+		/// <summary>
+		/// Records the speed the control pushes; everything else is the mock's.
+		/// </summary>
+		class SpeedRecordingParameters : MockSurroundParameters, ISurroundParameters
+		{
+			public double Speed = -1;
+			void ISurroundParameters.SetResponseSpeed(double speed) { Speed = speed; }
+		}
+
+		[Fact]
+		public void NewParametersTakeTheChosenSpeed()
+		{
+			using (var control = new SurroundControl())
+			{
+				// Very slow is the last entry (0.1). The speed is shared by every control, so
+				// Normal is chosen again at the end.
+				control.ContextMenu.MenuItems[2].MenuItems[4].PerformClick();
+				var host = new SpeedRecordingParameters();
+				control.SetSurroundParameters(host);
+				double pushed = host.Speed;
+				control.ContextMenu.MenuItems[2].MenuItems[2].PerformClick();
+				Assert.Equal(0.1, pushed);
+			}
+		}
+
+		/// <summary>
+		/// Each call makes a rotated copy the size of the image (1 MB here); forty calls must not
+		/// keep them.
+		/// </summary>
+		[Fact]
+		public void RotatedDrawingReleasesItsBitmaps()
+		{
+			using (var image = new System.Drawing.Bitmap(500, 500))
+			using (var target = new System.Drawing.Bitmap(10, 10))
+			using (var g = System.Drawing.Graphics.FromImage(target))
+			{
+				long before = System.Diagnostics.Process.GetCurrentProcess().WorkingSet64;
+				for (int i = 0; i < 40; i++)
+					SurroundControl.DrawBitmapWithAngle(g, image, 0.5, new System.Drawing.PointF(5, 5), 1f);
+				long grown = System.Diagnostics.Process.GetCurrentProcess().WorkingSet64 - before;
+				Assert.True(grown < 20 << 20, grown + " bytes kept");
+			}
+		}
+
 		// Decibels is internal to the main assembly.
 		static readonly Type decibelsType = typeof(SurroundGui).Assembly.GetType("SurroundVSTGui.Decibels", true);
 

@@ -44,7 +44,7 @@ namespace SurroundVSTGui
 		public double ValueFromSlider(int currentVal)
 		{
 			if (currentVal == Minimum) return 0;
-			double y = (double)currentVal / (double)(Maximum - Minimum);
+			double y = (double)(currentVal - Minimum) / (double)(Maximum - Minimum);
 
 			// increase volume towards lower levels
 			double value = Math.Pow(10, coeff1 * (y - 1) * 100.0 / 20.0);
@@ -73,7 +73,7 @@ namespace SurroundVSTGui
 				// translated output when Threshold2
 				y = (Maximum - Minimum) * (1 + 0.5714285714285714 * Math.Log10(value));
 			}
-			return (int)Math.Round(y);
+			return Minimum + (int)Math.Round(y);
 		}
 
 	}

@@ -69,8 +69,8 @@ namespace SurroundVSTGui
 			surroundParameters.SurroundConfiguration();	
 		}
 		/// <summary>
-		/// Rebuilding the menu moves the check mark to the new index. The rebuild also turns Show
-		/// volumes back on.
+		/// Rebuilding the menu moves the check mark to the new index. Show volumes keeps its
+		/// state.
 		/// </summary>
 		private void SetResponseSpeed(int speed) 
 		{
@@ -135,8 +135,8 @@ namespace SurroundVSTGui
 
 			toolTip1.SetToolTip(this, "");
 
-			// Starts on a mock until the host supplies real parameters. Unless the speed index is
-			// 0, this call already rebuilds the menu.
+			// Starts on a mock until the host supplies real parameters. This call already rebuilds
+			// the menu.
 			SetSurroundParameters(new MockSurroundParameters());
 			CreateContextMenu();
 		}
@@ -145,8 +145,9 @@ namespace SurroundVSTGui
 		{
 			contextMenu1.MenuItems.Clear();
 			contextMenu1.MenuItems.Add(new MenuItem(ResourceStrings.surroundConfiguration, OnSurroundConfiguration));
+			bool showVolumes = showVol == null || showVol.Checked;
 			showVol	= new MenuItem(ResourceStrings.showVolumes, OnShowVolumes);
-			showVol.Checked = true;
+			showVol.Checked = showVolumes;
 			contextMenu1.MenuItems.Add(showVol);
 
 			MenuItem responseMenu = new MenuItem("Response speed");
@@ -177,13 +178,12 @@ namespace SurroundVSTGui
 		}
 
 		/// <summary>
-		/// Pushes the stored speed to the new parameters. With index 0 nothing is pushed and the
-		/// menu is not rebuilt.
+		/// Pushes the stored speed to the new parameters and rebuilds the menu.
 		/// </summary>
 		public void SetSurroundParameters(ISurroundParameters surroundParameters) 
 		{
 			this.surroundParameters = surroundParameters;
-			if (responseLast	!= 0) SetResponseSpeed(responseLast);
+			SetResponseSpeed(responseLast);
 		}
 
 		/// <summary>
@@ -245,6 +245,9 @@ namespace SurroundVSTGui
 
 			graphics.DrawImage(image, 0, 0, speaker.Width, speaker.Height);
 			g.DrawImage(speaker, new PointF(center.X - speaker.Width/2, center.Y - speaker.Height/2));
+			m.Dispose();
+			graphics.Dispose();
+			speaker.Dispose();
 		}
 
 		private	PointF cursorPosition = new PointF(0.0f, 0.0f);
@@ -279,6 +282,7 @@ namespace SurroundVSTGui
 				dashPen.DashPattern = new float[] {1.3f, 1.5f, 1.3f, 1.5f};
 			
 				g.DrawLine(dashPen, center.Cartesian, spos.Cartesian);
+				dashPen.Dispose();
 			}
 
 			// The icon is centered 3% further out than the end of the dashed line.
@@ -301,6 +305,7 @@ namespace SurroundVSTGui
 			
 			var format = new StringFormat();
 			format.Alignment = StringAlignment.Center;
+			var font = new Font("Arial", 6);
 			for (int i = 0; i < NumInputs; ++i)
 			{
 				var pt = new PointF(loc.X, loc.Y + 11 * (1 + i));
@@ -311,8 +316,10 @@ namespace SurroundVSTGui
 					pt.X	+= 18 * DialogSizeScale;
 					pt.Y	-= 20 * DialogSizeScale;
 				}
-				g.DrawString(Decibels.ToString(surroundParameters.GetGain(i, speakerOrder)), new Font("Arial", 6), Brushes.Black, pt, format);
+				g.DrawString(Decibels.ToString(surroundParameters.GetGain(i, speakerOrder)), font, Brushes.Black, pt, format);
 			}
+			font.Dispose();
+			format.Dispose();
 		}
 
 		/// <summary>
@@ -400,6 +407,9 @@ namespace SurroundVSTGui
 			g.FillEllipse(pb, surrArea);
 			g.DrawEllipse(Pens.DarkGray, surroundArea);
 			DrawSpeakers(g);
+			g.Dispose();
+			pb.Dispose();
+			gp.Dispose();
 		}
 
 		private void DrawBackground() 
@@ -432,6 +442,7 @@ namespace SurroundVSTGui
 
 		private	void RedrawBackground() 
 		{
+			if (background != null) background.Dispose();
 			background = null;
 			Invalidate();
 		}
@@ -513,8 +524,10 @@ namespace SurroundVSTGui
 
 			// The label goes in the lower-right corner, red for channel 0 and green otherwise.
 			// Font size is Height / 6 in integer division.
-			gr.DrawString(s, new Font("Arial", (float)(b.Height / 6)), channel == 0 ? Brushes.Red : Brushes.Green, 
+			Font font = new Font("Arial", (float)(b.Height / 6));
+			gr.DrawString(s, font, channel == 0 ? Brushes.Red : Brushes.Green, 
 				new PointF(b.Width - (b.Width / 2.5f), b.Height - b.Height / 4f));
+			font.Dispose();
 
 			// Applied after the label, so a muted marker's label turns gray too.
 			if (mute) ToGrayScale(b);
@@ -700,7 +713,8 @@ namespace SurroundVSTGui
 
 		private	void SurroundControl_MouseDown(object sender, MouseEventArgs e)
 		{
-			// In thumbnail view a non-left click clears the context menu and opens the properties.
+			// In thumbnail view a non-left click clears the context menu and opens the properties;
+			// in a larger view it puts the menu back.
 			if (e.Button != MouseButtons.Left) 
 			{
 				if (IsThumbnail) 
@@ -708,6 +722,7 @@ namespace SurroundVSTGui
 					ContextMenu = null;
 					surroundParameters.OpenProperties();
 				}
+				else ContextMenu = contextMenu1;
 				return;
 				
 			}
@@ -773,7 +788,9 @@ namespace SurroundVSTGui
 		/// </summary>
 		private void SurroundControl_SizeChanged(object sender, EventArgs e)
 		{
+			if (background != null) background.Dispose();
 			background = null;
+			foreach (Image cursor in cachedCursors.Values) cursor.Dispose();
 			cachedCursors = new Dictionary<CursorID, Image>();
 		}
 

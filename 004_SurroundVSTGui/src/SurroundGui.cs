@@ -121,6 +121,7 @@ namespace SurroundVSTGui
                     lfeMuteSolo.Visible = true;
                     configurationName.Visible = true;
                     ShowHideLockStereo();
+                    UpdateLockStereo();
                     showingAsThumbnail = ShowingAsThumbnail.Normal;
                 }
 
