@@ -94,13 +94,13 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Each call makes a rotated copy the size of the image (1 MB here); forty calls must not
+		/// Each call makes a rotated copy the size of the image (4 MB here); forty calls must not
 		/// keep them.
 		/// </summary>
 		[Fact]
 		public void RotatedDrawingReleasesItsBitmaps()
 		{
-			using (var image = new System.Drawing.Bitmap(500, 500))
+			using (var image = new System.Drawing.Bitmap(1000, 1000))
 			using (var target = new System.Drawing.Bitmap(10, 10))
 			using (var g = System.Drawing.Graphics.FromImage(target))
 			{
@@ -108,7 +108,7 @@ namespace Tests
 				for (int i = 0; i < 40; i++)
 					SurroundControl.DrawBitmapWithAngle(g, image, 0.5, new System.Drawing.PointF(5, 5), 1f);
 				long grown = System.Diagnostics.Process.GetCurrentProcess().WorkingSet64 - before;
-				Assert.True(grown < 20 << 20, grown + " bytes kept");
+				Assert.True(grown < 64 << 20, grown + " bytes kept");
 			}
 		}
 
