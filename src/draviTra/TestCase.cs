@@ -48,9 +48,8 @@ namespace draviTra
 			List<MethodInfo> methods = TestMethods();
 			if (methods.Count == 0)
 			{
-				TestResultInfo none = new TestResultInfo(GetType(), null, "no test methods");
 				result.testStarted(new TestResultInfo(GetType(), null, ""));
-				result.addFailure(none);
+				result.addFailure(new TestResultInfo(GetType(), null, "no test methods"));
 				return;
 			}
 			foreach (MethodInfo m in methods)
