@@ -160,8 +160,7 @@ namespace CDRipping
 		/// </summary>
 		string InventNewFilename (string basename, int order)
 		{
-			string name = FileNames.RemoveExtension (basename);
-			string filename = name + order + FileNames.GetExtension (basename);
+			string filename = FileNames.RemoveExtension (basename) + order + FileNames.GetExtension (basename);
 			int counter = 1;
 			while (File.Exists (filename)) {
 				filename = FileNames.RemoveExtension (basename) + order + "_" + (counter++) + FileNames.GetExtension (basename);
@@ -202,16 +201,16 @@ namespace CDRipping
 
 			Dictionary <int, string> tracksToImportWithFilenames = new Dictionary <int, string> ();
 			foreach (int track in tracksToImport) {
-				string filename2;
+				string trackFilename;
 				if (!importIntoSylenex) {
 					if (multipleTracks) {
-						filename2 = InventNewFilename (filename, track + 1);
+						trackFilename = InventNewFilename (filename, track + 1);
 					} else
-						filename2 = filename;
+						trackFilename = filename;
 				} else {
-					filename2 = InventNewFilename (BasePath + "AudioCDTrack.wav", track + 1);
+					trackFilename = InventNewFilename (BasePath + "AudioCDTrack.wav", track + 1);
 				}
-				tracksToImportWithFilenames.Add (track, filename2);
+				tracksToImportWithFilenames.Add (track, trackFilename);
 			}
 			extractor.TracksToImport = tracksToImportWithFilenames;
 
