@@ -379,8 +379,7 @@ using NativeControlsInterop;
 
         internal static unsafe void TestHost_setOnlyOneTest(TestHost *_form, [MarshalAs(UnmanagedType.U1)] bool on)
         {
-            int value = on ? 1 : 0;
-            *(sbyte*)((byte*)Configuration_getSettings() + 45) = (sbyte)value;
+            *(sbyte*)((byte*)Configuration_getSettings() + 45) = (sbyte)(on ? 1 : 0);
         }
 
         internal static unsafe void TestHost_doTest()
@@ -593,8 +592,7 @@ using NativeControlsInterop;
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)that + 8)));
             ((syriVo.SignalPath)handle.Target).Graph = (zalbeLia.SignalPathGraph.GraphNode)SignalPathWindowImpl_BuildGraph(that);
-            GCHandle refreshedHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)that + 8)));
-            ((syriVo.SignalPath)refreshedHandle.Target).Invalidate();
+            ((syriVo.SignalPath)handle.Target).Invalidate();
         }
 
         internal static unsafe void SignalPathWindowImpl_Destroy(syleNex.UI.SignalPathWindowImpl *that)
@@ -743,11 +741,9 @@ using NativeControlsInterop;
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)that));
             if (handle.Target != null)
             {
-                GCHandle sourceHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)that));
-                IntPtr hwnd = ((System.Windows.Interop.HwndSource)sourceHandle.Target).Handle;
+                IntPtr hwnd = ((System.Windows.Interop.HwndSource)handle.Target).Handle;
                 DestroyWindow((HWND__*)hwnd.ToPointer());
-                GCHandle clearedHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)that));
-                clearedHandle.Target = null;
+                handle.Target = null;
             }
         }
 
