@@ -38,14 +38,14 @@ using NativeControlsInterop;
             return CFileWave_Open((CFileWave*)doubleBufferFile, name);
         }
 
-        internal static unsafe void DeleteWavefile_SetAllowDelete(DeleteWavefile *to, [MarshalAs(UnmanagedType.U1)] bool allow)
+        internal static unsafe void DeleteWavefile_SetAllowDelete(DeleteWavefile *that, [MarshalAs(UnmanagedType.U1)] bool allow)
         {
-            *(bool*)((byte*)to + 12) = allow;
+            *(bool*)((byte*)that + 12) = allow;
         }
 
-        internal static unsafe void DeleteWavefile_SetAllowPermanentDelete(DeleteWavefile *to, [MarshalAs(UnmanagedType.U1)] bool allowPermanentDelete)
+        internal static unsafe void DeleteWavefile_SetAllowPermanentDelete(DeleteWavefile *that, [MarshalAs(UnmanagedType.U1)] bool allowPermanentDelete)
         {
-            *(bool*)((byte*)to + 13) = allowPermanentDelete;
+            *(bool*)((byte*)that + 13) = allowPermanentDelete;
         }
 
         internal static void OnSurroundHelp()
@@ -103,36 +103,36 @@ using NativeControlsInterop;
             return ((AskMessage)handle.Target).DoNotAskAgain;
         }
 
-        internal static unsafe int WindowsFormsHostUserControl_CloseQueryManaged(WindowsFormsHostUserControl *_tabControl)
+        internal static unsafe int WindowsFormsHostUserControl_CloseQueryManaged(WindowsFormsHostUserControl *that)
         {
             return 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool WindowsFormsHostUserControl_ShouldPreTranslateMessageManaged(WindowsFormsHostUserControl *_tabControl)
+        internal static unsafe bool WindowsFormsHostUserControl_ShouldPreTranslateMessageManaged(WindowsFormsHostUserControl *that)
         {
             return false;
         }
 
-        internal static unsafe void WindowsFormsHostUserControl_Destroy(WindowsFormsHostUserControl *_tabControl)
+        internal static unsafe void WindowsFormsHostUserControl_Destroy(WindowsFormsHostUserControl *that)
         {
-            WindowsFormsHostUserControl* pane = (WindowsFormsHostUserControl*)((byte*)_tabControl + 20);
+            WindowsFormsHostUserControl* pane = (WindowsFormsHostUserControl*)((byte*)that + 20);
             WindowsFormsHostUserControl_DestroyMembers(pane);
-            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)_tabControl + 208));
+            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)that + 208));
             PanelWindowFixed_Destroy((PanelWindowFixed*)pane);
         }
 
-        internal static unsafe void WindowsFormsHostForm_Destroy(WindowsFormsHostForm *_form)
+        internal static unsafe void WindowsFormsHostForm_Destroy(WindowsFormsHostForm *that)
         {
-            WindowsFormsHostForm* pane = (WindowsFormsHostForm*)((byte*)_form + 20);
+            WindowsFormsHostForm* pane = (WindowsFormsHostForm*)((byte*)that + 20);
             WindowsFormsHostUserControl_DestroyMembers((WindowsFormsHostUserControl*)pane);
-            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)_form + 208));
+            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)that + 208));
             PanelWindowFixed_Destroy((PanelWindowFixed*)pane);
         }
 
-        internal static unsafe void WindowsFormsHostForm_DestroyBase(WindowsFormsHostForm *_form)
+        internal static unsafe void WindowsFormsHostForm_DestroyBase(WindowsFormsHostForm *that)
         {
-            WindowsFormsHostUserControl_DestroyMembers((WindowsFormsHostUserControl*)_form);
+            WindowsFormsHostUserControl_DestroyMembers((WindowsFormsHostUserControl*)that);
         }
 
         internal static void AboutBox_ShowHelp(syriVo.AboutBox aboutBox)
@@ -172,26 +172,26 @@ using NativeControlsInterop;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool PromptForLameConversionSettings(syleNex.Mp3ConversionSettings *s)
+        internal static unsafe bool PromptForLameConversionSettings(syleNex.Mp3ConversionSettings *settings)
         {
             using (LameConversionSettings settingsForm = new LameConversionSettings())
             {
-                settingsForm.NumOfChannels = *(int*)((byte*)s + 232);
-                settingsForm.VbrModeSetting = (LameConversionSettings.VbrMode)(*(int*)((byte*)s + 212));
-                settingsForm.BitRate = *(int*)((byte*)s + 200);
-                settingsForm.VbrQuality = *(int*)((byte*)s + 216);
-                settingsForm.AbrBps = *(int*)((byte*)s + 220);
-                settingsForm.PresetId = *(int*)((byte*)s + 228);
-                settingsForm.MaxBitRate = *(int*)((byte*)s + 204);
-                settingsForm.CurrentStereoMode = (LameConversionSettings.StereoMode)(*(int*)((byte*)s + 196));
+                settingsForm.NumOfChannels = *(int*)((byte*)settings + 232);
+                settingsForm.VbrModeSetting = (LameConversionSettings.VbrMode)(*(int*)((byte*)settings + 212));
+                settingsForm.BitRate = *(int*)((byte*)settings + 200);
+                settingsForm.VbrQuality = *(int*)((byte*)settings + 216);
+                settingsForm.AbrBps = *(int*)((byte*)settings + 220);
+                settingsForm.PresetId = *(int*)((byte*)settings + 228);
+                settingsForm.MaxBitRate = *(int*)((byte*)settings + 204);
+                settingsForm.CurrentStereoMode = (LameConversionSettings.StereoMode)(*(int*)((byte*)settings + 196));
                 settingsForm.ShowDialog(new Win32Window(hwind));
-                *(int*)((byte*)s + 200) = settingsForm.BitRate;
-                *(int*)((byte*)s + 216) = settingsForm.VbrQuality;
-                *(int*)((byte*)s + 212) = (int)settingsForm.VbrModeSetting;
-                *(int*)((byte*)s + 220) = settingsForm.AbrBps;
-                *(int*)((byte*)s + 228) = settingsForm.PresetId;
-                *(int*)((byte*)s + 204) = settingsForm.MaxBitRate;
-                *(int*)((byte*)s + 196) = (int)settingsForm.CurrentStereoMode;
+                *(int*)((byte*)settings + 200) = settingsForm.BitRate;
+                *(int*)((byte*)settings + 216) = settingsForm.VbrQuality;
+                *(int*)((byte*)settings + 212) = (int)settingsForm.VbrModeSetting;
+                *(int*)((byte*)settings + 220) = settingsForm.AbrBps;
+                *(int*)((byte*)settings + 228) = settingsForm.PresetId;
+                *(int*)((byte*)settings + 204) = settingsForm.MaxBitRate;
+                *(int*)((byte*)settings + 196) = (int)settingsForm.CurrentStereoMode;
                 return settingsForm.DialogResult == DialogResult.OK;
             }
         }
@@ -345,7 +345,7 @@ using NativeControlsInterop;
             new syleNexManagedContext().Init();
         }
 
-        internal static unsafe void TestHost_RunAllDispatch(TestHost *_form)
+        internal static unsafe void TestHost_RunAllDispatch(TestHost *that)
         {
             syleNex.ThreadUtils.DispatchDelegate* memory = (syleNex.ThreadUtils.DispatchDelegate*)@new(16u);
             bool constructed = false;
@@ -372,12 +372,12 @@ using NativeControlsInterop;
             Dispatcher_Post(GetMainThreadDispatcher(), (syleNex.ThreadUtils.Dispatch*)dispatch);
         }
 
-        internal static unsafe int TestHost_childWindowResourceID(TestHost *_form)
+        internal static unsafe int TestHost_childWindowResourceID(TestHost *that)
         {
             return 128;
         }
 
-        internal static unsafe void TestHost_setOnlyOneTest(TestHost *_form, [MarshalAs(UnmanagedType.U1)] bool on)
+        internal static unsafe void TestHost_setOnlyOneTest(TestHost *that, [MarshalAs(UnmanagedType.U1)] bool on)
         {
             *(sbyte*)((byte*)Configuration_getSettings() + 45) = (sbyte)(on ? 1 : 0);
         }
@@ -408,11 +408,11 @@ using NativeControlsInterop;
             Dispatcher_Invoke(GetMainThreadDispatcher(), (syleNex.ThreadUtils.Dispatch*)dispatch);
         }
 
-        internal static unsafe void TestHost_Destroy(TestHost *_form)
+        internal static unsafe void TestHost_Destroy(TestHost *that)
         {
-            TestHost* pane = (TestHost*)((byte*)_form + 20);
+            TestHost* pane = (TestHost*)((byte*)that + 20);
             TestHost_DestroyMembers(pane);
-            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)_form + 208));
+            CFlapDockWindow_Destroy((CFlapDockWindow*)((byte*)that + 208));
             PanelWindowFixed_Destroy((PanelWindowFixed*)pane);
         }
 
@@ -574,9 +574,9 @@ using NativeControlsInterop;
                 || TimeUnit_GetValue((TimeUnit*)((byte*)that + 24)) == TimeUnit_GetValue((TimeUnit*)((byte*)that + 8));
         }
 
-        internal static unsafe void ClipboardVector_Destroy(std.ClipboardVector *managedHandle)
+        internal static unsafe void ClipboardVector_Destroy(std.ClipboardVector *that)
         {
-            ClipboardVectorBase_Destroy((std.ClipboardVectorBase*)managedHandle);
+            ClipboardVectorBase_Destroy((std.ClipboardVectorBase*)that);
         }
 
         internal static unsafe void SignalPathSongObserver_attach(SignalPathSongObserver *that, [MarshalAs(UnmanagedType.U1)] bool doAttach)
