@@ -3,20 +3,20 @@ using zalbeLia;
 
 unsafe internal class ReadLockGCWrapper: ISongLock
 {
-	syleNex.Sync.ReadWriteLockWordTearing* underLying;
+	syleNex.Sync.ReadWriteLockWordTearing* underlying;
 
 	/// <summary>
 	/// Takes the song lock; Dispose releases it.
 	/// </summary>
-	public ReadLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underLying, int timeout)
+	public ReadLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underlying, int timeout)
 	{
-		this.underLying = underLying;
-		Native.LockRead(underLying, timeout);
+		this.underlying = underlying;
+		Native.LockRead(underlying, timeout);
 	}
 
 	void Unlock()
 	{
-		Native.UnlockRead(underLying);
+		Native.UnlockRead(underlying);
 	}
 
 	/// <summary>
@@ -26,7 +26,7 @@ unsafe internal class ReadLockGCWrapper: ISongLock
 	{
 		if (disposing)
 		{
-			Native.UnlockRead(underLying);
+			Native.UnlockRead(underlying);
 		}
 	}
 

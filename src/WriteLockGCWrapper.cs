@@ -3,20 +3,20 @@ using zalbeLia;
 
 unsafe internal class WriteLockGCWrapper: ISongLock
 {
-	syleNex.Sync.ReadWriteLockWordTearing* underLying;
+	syleNex.Sync.ReadWriteLockWordTearing* underlying;
 
 	/// <summary>
 	/// Takes the song lock; Dispose releases it.
 	/// </summary>
-	public WriteLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underLying, int timeout)
+	public WriteLockGCWrapper(syleNex.Sync.ReadWriteLockWordTearing* underlying, int timeout)
 	{
-		this.underLying = underLying;
-		Native.LockWrite(underLying, timeout);
+		this.underlying = underlying;
+		Native.LockWrite(underlying, timeout);
 	}
 
 	void Unlock()
 	{
-		Native.UnlockWrite(underLying);
+		Native.UnlockWrite(underlying);
 	}
 
 	/// <summary>
@@ -26,7 +26,7 @@ unsafe internal class WriteLockGCWrapper: ISongLock
 	{
 		if (disposing)
 		{
-			Native.UnlockWrite(underLying);
+			Native.UnlockWrite(underlying);
 		}
 	}
 
