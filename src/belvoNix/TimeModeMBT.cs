@@ -78,26 +78,26 @@ namespace belvoNix
 		/// </summary>
 		public override unsafe void SetFromString(ITimePos pos, string str)
 		{
-			TimePos gc = (TimePos) pos;
+			TimePos timePos = (TimePos) pos;
 
 			MBT* mbt = Native.MBTFromString(str);
 
 			if (mbt != null)
 			{
-				Native.delete(gc.GetTimeUnit());
-				TimeUnit* gcTimeUnit = (TimeUnit*) Native.@new((uint) sizeof(TimeUnit));
+				Native.delete(timePos.GetTimeUnit());
+				TimeUnit* memory = (TimeUnit*) Native.@new((uint) sizeof(TimeUnit));
 				TimeUnit* timeUnit;
 				try
 				{
 					// A null allocation stores a null time unit rather than throwing.
-					timeUnit = (gcTimeUnit != null) ? Native.TimeUnitFromMBT(gcTimeUnit, mbt) : null;
+					timeUnit = (memory != null) ? Native.TimeUnitFromMBT(memory, mbt) : null;
 				}
 				catch
 				{
-					Native.delete(gcTimeUnit);
+					Native.delete(memory);
 					throw;
 				}
-				gc.SetTimeUnit(timeUnit);
+				timePos.SetTimeUnit(timeUnit);
 
 				Native.delete(mbt);
 			}

@@ -25,9 +25,9 @@ namespace belvoNix
 		/// Dispose destroys whatever pointer is stored here, so a unit passed in is released with
 		/// this object.
 		/// </summary>
-		public void SetTimeUnit(TimeUnit *s)
+		public void SetTimeUnit(TimeUnit *unit)
 		{
-			timeUnit = s;
+			timeUnit = unit;
 		}
 
 		/// <summary>
