@@ -33,9 +33,8 @@ namespace nordeTix
 		/// </summary>
 		public override void tearDown()
 		{
-			int sfb = samplingFreqBack;
-			if (-1 != sfb)
-				Native.sampling_rate_change(sfb);
+			if (-1 != samplingFreqBack)
+				Native.sampling_rate_change(samplingFreqBack);
 		}
 	}
 
