@@ -129,8 +129,7 @@ namespace nordeTix
 		}
 
 		/// <summary>
-		/// Same instrument output stripe as testFreezeInstrument; the group routing comes from the
-		/// base class setup.
+		/// Same instrument output stripe as testFreezeInstrument.
 		/// </summary>
 		protected override unsafe void setUpFreeze()
 		{
