@@ -1,6 +1,3 @@
-using System.Windows.Forms;
-using System.Windows.Interop;
-
 internal class FlacProgress
 {
 	unsafe float* progress;
