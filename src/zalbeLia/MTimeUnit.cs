@@ -27,12 +27,12 @@ namespace zalbeLia
         {
             // Add and Subtract return new units and leave both operands unchanged; the long sum
             // can overflow without a check.
-            return (ITimeUnit) new MTimeUnit( Time + a.Time );
+            return new MTimeUnit( Time + a.Time );
         }
 
         public ITimeUnit Subtract( ITimeUnit a )
         {
-            return (ITimeUnit) new MTimeUnit( Time - a.Time );
+            return new MTimeUnit( Time - a.Time );
         }
 
         /// <summary>
