@@ -1,6 +1,5 @@
 using System;
 using draviTra;
-using NUnitFramework=draviTra;
 
 namespace zalbeLia
 {

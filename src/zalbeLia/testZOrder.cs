@@ -1,5 +1,4 @@
 using draviTra;
-using NUnitFramework=draviTra;
 
 namespace zalbeLia
 {
