@@ -23,7 +23,7 @@ namespace zalbeLia
 			inputStates = new List<SpeakerState>();
 			foreach (PolarCoordinates s in inputCoords)
 			{
-				inputStates.Add(zalbeLia.SpeakerState.Normal);
+				inputStates.Add(SpeakerState.Normal);
 			}
 		}
 		
@@ -39,14 +39,14 @@ namespace zalbeLia
 			speakerStates[speaker] = s;
 	    }
 
-	    public SpeakerState GetInputState(int speaker) 
+	    public SpeakerState GetInputState(int inputCh) 
 	    {
-	        return inputStates[speaker];
+	        return inputStates[inputCh];
 	    }
 
-	    public void SetInputState(int speaker, SpeakerState s) 
+	    public void SetInputState(int inputCh, SpeakerState s) 
 	    {
-	        inputStates[speaker] = s;
+	        inputStates[inputCh] = s;
 	    }
 
         public PolarCoordinates GetCoordinates(int channel)
