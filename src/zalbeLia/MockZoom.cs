@@ -12,11 +12,11 @@ namespace zalbeLia
 		private Control theNavigator;
 
 		/// <summary>
-		/// n is dereferenced by every setter that repaints, so it must not be null.
+		/// navigator is dereferenced by every setter that repaints, so it must not be null.
 		/// </summary>
-		public MockZoom (Control n)
+		public MockZoom (Control navigator)
 		{
-			theNavigator =  n;
+			theNavigator =  navigator;
 		}
 
 		public void RefreshParent ()
