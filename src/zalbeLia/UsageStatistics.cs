@@ -96,7 +96,7 @@ namespace zalbeLia
 	    /// <summary>
 	    /// Compares exact types, so subclasses of t are not counted.
 	    /// </summary>
-	    long CountInstances(Type t)
+	    int CountInstances(Type t)
 	    {
 	    	int count = 0;
 	    	foreach (UsageStatistic s in usageInstances)
@@ -113,7 +113,7 @@ namespace zalbeLia
 	    {
 	    	get
 	    	{
-	    		return (int) CountInstances(typeof(UsageStatisticPlayback));
+	    		return CountInstances(typeof(UsageStatisticPlayback));
 	    	}
 	    }
 
@@ -121,7 +121,7 @@ namespace zalbeLia
 	    {
 	    	get
 	    	{
-	    		return (int) CountInstances(typeof(UsageStatisticRecording));
+	    		return CountInstances(typeof(UsageStatisticRecording));
 	    	}
 	    }
 
@@ -150,7 +150,7 @@ namespace zalbeLia
 	    {
 	    	get
 	    	{
-	    		return (int) CountInstances(typeof(UsageStatisticSongLoad));
+	    		return CountInstances(typeof(UsageStatisticSongLoad));
 	    	}
 	    }
 	    
