@@ -166,8 +166,7 @@ namespace syriVo
 					SuperNode superNode = sn.node as SuperNode;
 					foreach (Node n in superNode.children)
 					{
-						SignalNode signalNodeSub = superLayout.GetSignalNodeForGraphNode(n);
-						yield return signalNodeSub;
+						yield return superLayout.GetSignalNodeForGraphNode(n);
 					}
 				}
 			}
@@ -192,10 +191,10 @@ namespace syriVo
 				}
 				foreach (SignalNode n in EnumerateSubchannelNodes())
 				{
-					foreach (Node parent in graph.GetChildren(n.node))
+					foreach (Node child in graph.GetChildren(n.node))
 					{
-						SignalNode parentSignalNode = superLayout.GetSignalNodeForGraphNode(parent);
-						parentSignalNode.DrawConnectionToParent(g, n);
+						SignalNode childSignalNode = superLayout.GetSignalNodeForGraphNode(child);
+						childSignalNode.DrawConnectionToParent(g, n);
 					}
 				}
 			}
@@ -384,7 +383,7 @@ namespace syriVo
 					Node node = roots[i];
 					if (node != null)
 					{
-						float width_percent = (float)subtreeWidths[i] / (float)totalWidth;
+						float width_percent = (float)subtreeWidths[i] / totalWidth;
 						float width = rect.Width * width_percent;
 
 						SignalNode n = GetSignalNodeForGraphNode(node);
