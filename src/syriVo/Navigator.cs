@@ -51,7 +51,7 @@ namespace syriVo
 													  new BoxHandleS(), new BoxHandleSW(), new BoxHandleW(), new BoxHandleNW() };
 		private MouseState<Navigator> draggingState, restState, resizeState;
 		private bool optionFrameRed = true;
-		private bool optionFrameBlu;
+		private bool optionFrameBlue;
 		private bool optionAntialiased;
 		/// <summary>
 		/// Until OnOffsetChange is called, the time cursor sits at the left edge.
@@ -181,14 +181,11 @@ namespace syriVo
 
 		#region BoxHandle interface
 		/// <summary>
-		/// BoxHandle
+		/// Each handle is a small square on one edge or corner of the zoom frame. Moved maps a
+		/// mouse point into zoom units and moves only the edges that handle owns.
 		/// </summary>
 		private abstract class BoxHandle
 		{
-			/// <summary>
-			/// Each handle is a small square on one edge or corner of the zoom frame. Moved maps a
-			/// mouse point into zoom units and moves only the edges that handle owns.
-			/// </summary>
 			protected Navigator parent;
 			protected float side = 4;
 
@@ -232,7 +229,7 @@ namespace syriVo
 			{
 				// Converts a client X into song time. For example, maxX 96000, Width 320 and X 160
 				// give 48000. End is taken only after Start, so the span stays positive.
-				long newX = (long)((double)parent.maxX.Time / (double)parent.Width * X);
+				long newX = (long)((double)parent.maxX.Time / parent.Width * X);
 				if (newX > parent.theZoom.XRange.Start.Time)
 					parent.SetXRange(
 						new MTimeUnitSpan(parent.theZoom.XRange.Start, 
@@ -242,7 +239,7 @@ namespace syriVo
 			{
 				// Clamps to the left edge so a drag past the panel never yields a negative start.
 				X = Math.Max(0, X);
-				long newX = (long)((double)parent.maxX.Time / (double)parent.Width * X);
+				long newX = (long)((double)parent.maxX.Time / parent.Width * X);
 				if (newX < parent.theZoom.XRange.End.Time)
 					parent.SetXRange(
 						new MTimeUnitSpan(
@@ -667,12 +664,11 @@ namespace syriVo
 			
 					// Y positions use the same maxY() scale as InitDisplay, so the frame lines up
 					// with the drawn tracks.
-					RectangleF r = new RectangleF(
+					return new RectangleF(
 						TimeToX(theZoom.XRange.Start), 
 						(float)(Height*(float)theZoom.Top/maxY()), 
 						TimeToX(theZoom.XRange.End.Subtract(theZoom.XRange.Start)), 
 						(float)(Height*(float)(theZoom.Bottom-theZoom.Top)/maxY()));
-					return r;
 				}
 			}
 			catch(System.ApplicationException)
@@ -899,14 +895,14 @@ namespace syriVo
 		{
 			// Red and blue stay mutually exclusive, so clicking either one swaps the colour.
 			optionFrameRed = !optionFrameRed;
-			optionFrameBlu = !optionFrameRed;
+			optionFrameBlue = !optionFrameRed;
 			Invalidate(); 
 		}
 
 		private void blueToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			optionFrameBlu = !optionFrameBlu;
-			optionFrameRed = !optionFrameBlu;
+			optionFrameBlue = !optionFrameBlue;
+			optionFrameRed = !optionFrameBlue;
 			Invalidate(); 
 		}
 
@@ -920,7 +916,7 @@ namespace syriVo
 		{
 			// Check marks are synced from the flags each time the menu opens.
 			redToolStripMenuItem.Checked = optionFrameRed;
-			blueToolStripMenuItem.Checked = optionFrameBlu;
+			blueToolStripMenuItem.Checked = optionFrameBlue;
 			antialiaseddrawingToolStripMenuItem.Checked = optionAntialiased;
 		}
 		public void OnOffsetChange(ITimeUnit offset)
