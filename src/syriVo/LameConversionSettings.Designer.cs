@@ -58,7 +58,7 @@ namespace syriVo
             this.buttonCancel.TabIndex = 1;
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.UseVisualStyleBackColor = true;
-            this.buttonCancel.Click += new System.EventHandler(this.button2_Click);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // trackBarQuality
             // 
@@ -186,7 +186,7 @@ namespace syriVo
             this.buttonOk.TabIndex = 0;
             this.toolTip1.SetToolTip(this.buttonOk, "Start Mp3 Encoding");
             this.buttonOk.UseVisualStyleBackColor = true;
-            this.buttonOk.Click += new System.EventHandler(this.button1_Click);
+            this.buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
             // 
             // LameConversionSettings
             // 

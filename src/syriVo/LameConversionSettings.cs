@@ -42,7 +42,7 @@ namespace syriVo
             }
             set
             {
-                comboStereoMode.SelectedIndex = value == StereoMode.StereoModeStereo ? 0 : 1; ;
+                comboStereoMode.SelectedIndex = value == StereoMode.StereoModeStereo ? 0 : 1;
             }
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace syriVo
         /// Maps a kbps rate to its slider position. A rate not in the table gives 0, which is 32
         /// kbps; for example, 128 gives 8 and 100 gives 0.
         /// </summary>
-        private int GetStandardBitrate(int rate)
+        private int GetStandardBitrateIndex(int rate)
         {
             for (int i = 0; i < CBRBitrates.Length; i++)
             {
@@ -212,7 +212,7 @@ namespace syriVo
         /// Closing is enough. The button's DialogResult, OK here and Cancel on the other button,
         /// becomes the form's result.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonOk_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -245,7 +245,7 @@ namespace syriVo
             trackBarVbrAbr.Maximum = encodingMode.GetQuality2Range();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -421,7 +421,7 @@ namespace syriVo
 
             public override void SetBitRate(int bitrate)
             {
-                parent.trackBarQuality.Value = Math.Min(parent.trackBarQuality.Maximum, parent.GetStandardBitrate(bitrate));
+                parent.trackBarQuality.Value = Math.Min(parent.trackBarQuality.Maximum, parent.GetStandardBitrateIndex(bitrate));
                 parent.UpdateDescription();
             }
 
@@ -507,7 +507,7 @@ namespace syriVo
 
             public override void SetMaxBitRate(int v)
             {
-                parent.trackBarMaxBitrate.Value = Math.Min(parent.trackBarMaxBitrate.Maximum, parent.GetStandardBitrate(v));
+                parent.trackBarMaxBitrate.Value = Math.Min(parent.trackBarMaxBitrate.Maximum, parent.GetStandardBitrateIndex(v));
                 parent.UpdateDescription();
             }
 
@@ -615,7 +615,7 @@ namespace syriVo
             public override void SetAbrBps(int v)
             {
                 // A rate not in the table moves the average to 32 kbps.
-                parent.trackBarVbrAbr.Value = parent.GetStandardBitrate(v);
+                parent.trackBarVbrAbr.Value = parent.GetStandardBitrateIndex(v);
                 parent.UpdateDescription();
             }
         }
