@@ -139,7 +139,7 @@ namespace zalbeLia
 			this.buttonCancel.Size = new System.Drawing.Size(63, 25);
 			this.buttonCancel.TabIndex = 6;
 			this.buttonCancel.Text = "Cancel";
-			this.buttonCancel.Click += new System.EventHandler(this.button2_Click);
+			this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
 			// 
 			// timeFrom
 			// 
@@ -233,7 +233,7 @@ namespace zalbeLia
 
 		}
 
-		private void button2_Click(object sender, EventArgs e)
+		private void buttonCancel_Click(object sender, EventArgs e)
 		{
 			this.Close();
 		}
