@@ -24,11 +24,11 @@ namespace zalbeLia
 		protected override void FilterChars()
 		{
 			string separators = "fF";
-			string[] percentStrings;
+			string[] fpsStrings;
 			// Text such as "25 Fps" yields "25 " before the first f. Non-numeric input throws
 			// FormatException.
-			percentStrings = fpsBox.Text.Split(separators.ToCharArray());
-			fps = System.Convert.ToInt32(percentStrings[0]);
+			fpsStrings = fpsBox.Text.Split(separators.ToCharArray());
+			fps = System.Convert.ToInt32(fpsStrings[0]);
 		}
 
 		protected override void MouseClickedOutside()
@@ -38,21 +38,21 @@ namespace zalbeLia
 		}
 	
 
-		public static int GetFps(System.Windows.Forms.Control formParent, Control parent, int existingFps)
+		public static int GetFps(System.Windows.Forms.Control formParent, Control coveredControl, int existingFps)
 		{
-			using CustomFpsBox customSlider = new CustomFpsBox();
-			customSlider.theLocation = formParent.PointToScreen(parent.Location);
-			customSlider.theSize = parent.Size;
-			customSlider.existingFps = existingFps;
+			using CustomFpsBox box = new CustomFpsBox();
+			box.theLocation = formParent.PointToScreen(coveredControl.Location);
+			box.theSize = coveredControl.Size;
+			box.existingFps = existingFps;
 			// The prefilled text uses the same "N Fps" form that FilterChars parses.
-			customSlider.fpsBox.Text = existingFps.ToString() + " Fps";
-			customSlider.ShowDialog();
+			box.fpsBox.Text = existingFps.ToString() + " Fps";
+			box.ShowDialog();
 			
 			// Thrown when the dialog closes without a rate being set.
-			if(customSlider.fps == -1)
+			if(box.fps == -1)
 				throw new ApplicationException("No valid fps entered");
 
-			return customSlider.fps;
+			return box.fps;
 		
 		}
 
