@@ -198,9 +198,9 @@ namespace SurroundVSTGui
 		}
 		
 		// == ~UI Artwork ==
-		protected RectangleF GetRectangleCenteredOn(PointF p, float side, float height)
+		protected RectangleF GetRectangleCenteredOn(PointF p, float width, float height)
 		{
-			return new RectangleF(p.X - side/2, p.Y - height/2, side, height);
+			return new RectangleF(p.X - width/2, p.Y - height/2, width, height);
 		}
 		/// <summary>
 		/// Width is 1.5 times side, so side 20 gives a 30 x 20 rectangle.
@@ -224,8 +224,8 @@ namespace SurroundVSTGui
 			// truncation.
 			if (w == 0 || h == 0) return;
 			
-			Bitmap speaker = new Bitmap(w, h);
-			Graphics graphics = Graphics.FromImage(speaker);
+			Bitmap rotated = new Bitmap(w, h);
+			Graphics graphics = Graphics.FromImage(rotated);
 
 			graphics.Clear(Color.Transparent);
 	    
@@ -238,16 +238,16 @@ namespace SurroundVSTGui
 			// RotateAt takes degrees. Screen rotation runs clockwise while Alpha runs
 			// counterclockwise, so callers pass the negated Alpha.
 			float	angF = (float)(angle*180.0/Math.PI);
-			m.RotateAt(angF, new PointF(speaker.Width / 2, speaker.Height / 2));
+			m.RotateAt(angF, new PointF(rotated.Width / 2, rotated.Height / 2));
 
 			graphics.Transform = m;
 			// Draw image to screen.
 
-			graphics.DrawImage(image, 0, 0, speaker.Width, speaker.Height);
-			g.DrawImage(speaker, new PointF(center.X - speaker.Width/2, center.Y - speaker.Height/2));
+			graphics.DrawImage(image, 0, 0, rotated.Width, rotated.Height);
+			g.DrawImage(rotated, new PointF(center.X - rotated.Width/2, center.Y - rotated.Height/2));
 			m.Dispose();
 			graphics.Dispose();
-			speaker.Dispose();
+			rotated.Dispose();
 		}
 
 		private	PointF cursorPosition = new PointF(0.0f, 0.0f);
@@ -365,12 +365,10 @@ namespace SurroundVSTGui
 				float scale = side / 300f;
 				side -= (int)(44 * scale);
 				
-				int center_x = (Width - side)/2;
-				int center_y = (Height - side)/2;
+				int left = (Width - side)/2;
+				int top = (Height - side)/2;
 				
-				var r = new RectangleF(center_x, center_y, side, side);
-
-				return 	r;
+				return new RectangleF(left, top, side, side);
 
 			}
 		}
@@ -524,7 +522,7 @@ namespace SurroundVSTGui
 
 			// The label goes in the lower-right corner, red for channel 0 and green otherwise.
 			// Font size is Height / 6 in integer division.
-			Font font = new Font("Arial", (float)(b.Height / 6));
+			Font font = new Font("Arial", b.Height / 6);
 			gr.DrawString(s, font, channel == 0 ? Brushes.Red : Brushes.Green, 
 				new PointF(b.Width - (b.Width / 2.5f), b.Height - b.Height / 4f));
 			font.Dispose();
@@ -593,8 +591,7 @@ namespace SurroundVSTGui
 			location.X = (p.X - mouseCursorDelta.X);
 			location.Y = (p.Y - mouseCursorDelta.Y);
 			SurroundPosition pos = new SurroundPosition(this);
-			PolarCoordinates oldPos = new PolarCoordinates();
-			oldPos = surroundParameters.GetCoordinates(currentChannel);
+			PolarCoordinates oldPos = surroundParameters.GetCoordinates(currentChannel);
 			pos.Cartesian = location;
 			PolarCoordinates newPos = pos.polar;
 			surroundParameters.SetCoordinates(currentChannel, newPos);
