@@ -65,7 +65,7 @@ namespace SurroundVSTGui
 				// translated threshold2sliderPos
 				y = 0.9 + 0.2 * Math.Log10(value);
 				// translated threshold2 sliderPos
-				y /= 1.4500000000000002;
+				y /= coeff1 + coeff2;
 				// apply slider range
 				y *= (Maximum - Minimum);
 			}
