@@ -128,10 +128,10 @@ namespace WELDAZO.Tools.ScrollerAbout
                 }
                 // The timer is stopped while its interval changes, and its previous running state
                 // is restored afterwards.
-                bool y = tmeScrolling.Enabled;
+                bool wasEnabled = tmeScrolling.Enabled;
                 tmeScrolling.Enabled = false;
                 tmeScrolling.Interval = (Int32)this._ScrollingTime;
-                tmeScrolling.Enabled = y;
+                tmeScrolling.Enabled = wasEnabled;
             }
         }
 
@@ -232,14 +232,14 @@ namespace WELDAZO.Tools.ScrollerAbout
                 if (_Yoffset < 0) _Yoffset = 0;
                 // Clamped to 0..buffer height.
                 if (_Yoffset > m_TempDrawing.Height) _Yoffset = m_TempDrawing.Height;
-                float z = _Yoffset;
-                // Re-lays out every item from z using the current LineSpacing. For example,
+                float itemOffset = _Yoffset;
+                // Re-lays out every item from itemOffset using the current LineSpacing. For example,
                 // Yoffset 0, heights 18 and 100, spacing 20 give offsets 0, 38 and 158.
-                for (int x = 0; x < m_DisplayObject.Count; x++)
+                for (int i = 0; i < m_DisplayObject.Count; i++)
                 {
-                    m_DisplayObject[x].DisplayYOffset = z;
+                    m_DisplayObject[i].DisplayYOffset = itemOffset;
                     // move offset of next lines
-                    z += (m_DisplayObject[x].DisplayHeight + _LineSpacing);
+                    itemOffset += (m_DisplayObject[i].DisplayHeight + _LineSpacing);
                 }
             }
         }
@@ -348,7 +348,7 @@ namespace WELDAZO.Tools.ScrollerAbout
         /// </summary>
         private void DimensionCaculate()
         {
-            bool x = tmeScrolling.Enabled; // save current state
+            bool wasEnabled = tmeScrolling.Enabled; // save current state
             tmeScrolling.Enabled = false; // stop scrolling
             // Only the field is reset here. The items keep their stored offsets.
             _Yoffset = 0; // reset yoffset
@@ -361,7 +361,7 @@ namespace WELDAZO.Tools.ScrollerAbout
                                        Math.Max(1, this.Height - (2 * m_YMargin)),
                                        System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             // reset current state
-            tmeScrolling.Enabled = x;
+            tmeScrolling.Enabled = wasEnabled;
         }
         #endregion
 
@@ -373,8 +373,8 @@ namespace WELDAZO.Tools.ScrollerAbout
 
         private void BuildScrollingBitMap(Graphics tmpGraphics)
         {
-            int strYoffset;
-            bool IsSomethingInThePage = true;
+            int itemYoffset;
+            bool IsNothingInThePage = true;
             // Items are drawn inside the margins, in the area the buffer size describes.
             tmpGraphics.TranslateTransform(m_XMargin, m_YMargin);
             tmpGraphics.SetClip(new Rectangle(0, 0, m_TempDrawing.Width, m_TempDrawing.Height));
@@ -382,11 +382,11 @@ namespace WELDAZO.Tools.ScrollerAbout
             {
                 // Both values are truncated separately before subtracting. For example, offset
                 // 45.9 and scroll 10.7 give 45 - 10 = 35.
-                strYoffset = (Int32)m_DisplayObject[i].DisplayYOffset - (Int32)scrollPosition;
+                itemYoffset = (Int32)m_DisplayObject[i].DisplayYOffset - (Int32)scrollPosition;
                 if (m_DisplayObject[i].IsBitmap)
                 {
                     tmpGraphics.DrawImage(m_DisplayObject[i].DisplayBitmap,
-                                            m_DisplayObject[i].XOffset, strYoffset,
+                                            m_DisplayObject[i].XOffset, itemYoffset,
                                             m_DisplayObject[i].DisplayBitmap.Width,
                                             m_DisplayObject[i].DisplayBitmap.Height);
                 }
@@ -396,19 +396,19 @@ namespace WELDAZO.Tools.ScrollerAbout
                     tmpGraphics.DrawString(m_DisplayObject[i].Text,
                                             m_DisplayObject[i].DisplayFont,
                                             m_DisplayObject[i].TextColor,
-                                            0, strYoffset);
+                                            0, itemYoffset);
                 }
                 // The flag stays true only while every item satisfies offset + height <
                 // scrollPosition. One item still on or below the top edge clears it for this
                 // paint.
                 if (!(m_DisplayObject[i].DisplayYOffset + m_DisplayObject[i].DisplayHeight < scrollPosition))
-                    IsSomethingInThePage = false;
+                    IsNothingInThePage = false;
 
             }
             // Reached only when every item ends above the current scroll position, i.e. the whole
             // list has scrolled out of the top. Setting -200 draws each item 200 pixels lower than
             // its layout offset, so the list comes back in from below and the credits wrap around.
-            if (IsSomethingInThePage) scrollPosition = -200.0f;
+            if (IsNothingInThePage) scrollPosition = -200.0f;
         }
 
         private int initialPreroll;
