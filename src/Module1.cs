@@ -491,8 +491,8 @@ unsafe partial class Module1
 
 	internal static unsafe void SwapByteOrder(uint* value)
 	{
-		var original = (uint)*(int*)value;
-		*(int*)value = (int)(((int)original & 16711680 | (int)original >>> 16) >>> 8 | (int)(((int)original << 16 | (int)original & 65280) << 8));
+		var original = *value;
+		*value = (original & 16711680 | original >> 16) >> 8 | (original << 16 | original & 65280) << 8;
 	}
 
 	internal static unsafe void DestroyChunkBase(flp_wutl.ChunkBase* chunk)
@@ -746,25 +746,25 @@ unsafe partial class Module1
 	{
 		// A dllmain reason of uint.MaxValue means no reason has been recorded. Any other value
 		// counts as attached.
-		return (byte)((__native_dllmain_reason != uint.MaxValue) ? 1 : 0) != 0;
+		return __native_dllmain_reason != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsNativeDllMainProcessAttach()
 	{
-		return (byte)((__native_dllmain_reason == 1) ? 1 : 0) != 0;
+		return __native_dllmain_reason == 1;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsNativeDllMainProcessDetach()
 	{
-		return (byte)((__native_dllmain_reason == 0) ? 1 : 0) != 0;
+		return __native_dllmain_reason == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsVcclritAttached()
 	{
-		return (byte)((__native_vcclrit_reason != uint.MaxValue) ? 1 : 0) != 0;
+		return __native_vcclrit_reason != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -797,7 +797,7 @@ unsafe partial class Module1
 	{
 		// Cleanup is needed when one init path ran without its completion flag, or when the other
 		// path ran while native startup is still uninitialized.
-		return (byte)(((pr() && !la) || (ps() && !lc && __native_startup_state == __enative_startup_state.__uninitialized)) ? 1 : 0) != 0;
+		return (pr() && !la) || (ps() && !lc && __native_startup_state == __enative_startup_state.__uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1033,11 +1033,10 @@ unsafe partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		var value = true;
 		var result = 0;
 		// Returns 0, with nothing allocated, when the exit list could not be initialized. The
 		// app-domain variant below returns 1 in that case.
-		if (EnsureExitListInitialized() == value)
+		if (EnsureExitListInitialized())
 		{
 			// 128 bytes hold 32 entries of 4 bytes, which matches the capacity of 32 stored below.
 			// The begin and end pointers start equal, so the list starts empty. The begin pointer
