@@ -718,27 +718,27 @@ unsafe partial class Module1
 	internal static unsafe void FreeGcHandle(ds* target)
 	{
 		System.IntPtr handle = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)handle;
-		gCHandle.Free();
+		GCHandle gcHandle = (GCHandle)handle;
+		gcHandle.Free();
 		*(int*)target = 0;
 	}
 
 	[DebuggerStepThrough]
 	internal static unsafe ds* SetProgressTarget(ds* target, zalbeLia.FlacWrapper.ProgressEvent progressEvent)
 	{
-		System.IntPtr intPtr = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		System.IntPtr handle = new System.IntPtr(*(int*)target);
+		GCHandle gcHandle = (GCHandle)handle;
 		// Replacing the target keeps the same handle, so native code that holds the slot value
 		// stays valid.
-		gCHandle.Target = progressEvent;
+		gcHandle.Target = progressEvent;
 		return target;
 	}
 
 	internal static unsafe zalbeLia.FlacWrapper.ProgressEvent GetProgressTarget(ds* target)
 	{
-		System.IntPtr intPtr = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (zalbeLia.FlacWrapper.ProgressEvent)gCHandle.Target;
+		System.IntPtr handle = new System.IntPtr(*(int*)target);
+		GCHandle gcHandle = (GCHandle)handle;
+		return (zalbeLia.FlacWrapper.ProgressEvent)gcHandle.Target;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -889,9 +889,9 @@ unsafe partial class Module1
 		{
 			// The shared counter is decremented once per domain. The final cleanup runs only for
 			// the domain that brings it to zero, and only after that domain's own exit callbacks.
-			var flag = System.Threading.Interlocked.Decrement(ref ld) == 0;
+			var isLast = System.Threading.Interlocked.Decrement(ref ld) == 0;
 			_app_exit_callback();
-			if (flag)
+			if (isLast)
 			{
 				qm();
 			}
@@ -927,7 +927,7 @@ unsafe partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void RegisterUnloadHandler(c.LanguageSupport* languageSupport)
 	{
-		var flag = false;
+		var countTaken = false;
 		System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
@@ -944,7 +944,7 @@ unsafe partial class Module1
 			finally
 			{
 				System.Threading.Interlocked.Increment(ref ld);
-				flag = true;
+				countTaken = true;
 			}
 			qj(languageSupport);
 		}
@@ -952,7 +952,7 @@ unsafe partial class Module1
 		{
 			// The count is given back only if it was actually taken, so a failure before the
 			// increment does not push the counter below its true value.
-			if (flag)
+			if (countTaken)
 			{
 				ReleaseOnFailure(languageSupport, innerException);
 			}
@@ -960,7 +960,7 @@ unsafe partial class Module1
 		}
 		catch
 		{
-			if (flag)
+			if (countTaken)
 			{
 				ReleaseOnFailure(languageSupport, null);
 			}
@@ -991,25 +991,25 @@ unsafe partial class Module1
 	internal unsafe static void FreeGcHandleRaw(ep* target)
 	{
 		System.IntPtr handle = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)handle;
-		gCHandle.Free();
+		GCHandle gcHandle = (GCHandle)handle;
+		gcHandle.Free();
 		*(int*)target = 0;
 	}
 
 	[DebuggerStepThrough]
 	internal unsafe static ep* SetErrorMessage(ep* target, string message)
 	{
-		System.IntPtr intPtr = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = message;
+		System.IntPtr handle = new System.IntPtr(*(int*)target);
+		GCHandle gcHandle = (GCHandle)handle;
+		gcHandle.Target = message;
 		return target;
 	}
 
 	internal unsafe static string GetErrorMessage(ep* target)
 	{
-		System.IntPtr intPtr = new System.IntPtr(*(int*)target);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (string)gCHandle.Target;
+		System.IntPtr handle = new System.IntPtr(*(int*)target);
+		GCHandle gcHandle = (GCHandle)handle;
+		return (string)gcHandle.Target;
 	}
 
 	internal static unsafe void RegisterExitCallback()
@@ -1041,8 +1041,8 @@ unsafe partial class Module1
 			// 128 bytes hold 32 entries of 4 bytes, which matches the capacity of 32 stored below.
 			// The begin and end pointers start equal, so the list starts empty. The begin pointer
 			// is stored encoded and must be decoded before use.
-			var intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
-			ls = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			var storage = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
+			ls = (delegate*<void>*)_encode_pointer(storage.ToPointer());
 			lt = ls;
 			lr = 32u;
 			result = 1;
@@ -1055,8 +1055,8 @@ unsafe partial class Module1
 	{
 		if (EnsureExitListInitialized())
 		{
-			var intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			var storage = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
+			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(storage.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32u;
 		}
