@@ -768,10 +768,10 @@ unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool IsNativeShutdownPending()
+	internal static bool IsSafeForManagedCode()
 	{
-		// When no native dllmain reason is recorded, or the vcclrit reason is set, shutdown is
-		// pending. Otherwise it is pending only for reasons other than process attach (1) and
+		// When no native dllmain reason is recorded, or the vcclrit reason is set, managed code
+		// is safe. Otherwise it is safe only for reasons other than process attach (1) and
 		// process detach (0).
 		if (__native_dllmain_reason == uint.MaxValue)
 		{
@@ -793,10 +793,10 @@ unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ShouldRunCleanup()
+	internal static bool NeedsInitialization()
 	{
-		// Cleanup is needed when one init path ran without its completion flag, or when the other
-		// path ran while native startup is still uninitialized.
+		// Initialization is needed when one init path lacks its completion flag, or when the other
+		// path lacks its flag while native startup is still uninitialized.
 		return (pr() && !la) || (ps() && !lc && __native_startup_state == __enative_startup_state.__uninitialized);
 	}
 
@@ -811,7 +811,7 @@ unsafe partial class Module1
 		exitHookRegistered = 0;
 	}
 
-	internal static void ResetInitFlag()
+	internal static void ResetExitInProgress()
 	{
 		exitInProgress = 0;
 	}
@@ -841,14 +841,14 @@ unsafe partial class Module1
 		moduleState = c.Progress.State.Uninitialized;
 	}
 
-	internal unsafe static void ReportDefaultDomainFailure(c.LanguageSupport* languageSupport)
+	internal unsafe static void InitializeDefaultAppDomain(c.LanguageSupport* languageSupport)
 	{
 		SetErrorMessage((ep*)languageSupport, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		pv();
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void ReportUnloadRegistrationFailure(c.LanguageSupport* languageSupport)
+	internal unsafe static void RegisterForUnloadEvents(c.LanguageSupport* languageSupport)
 	{
 		SetErrorMessage((ep*)languageSupport, "The C++ module failed to load during registration for the unload events.\n");
 		// Unloading is hooked, and the stored message is replaced first, so a failure is reported
@@ -925,7 +925,7 @@ unsafe partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal unsafe static void RegisterUnloadHandler(c.LanguageSupport* languageSupport)
+	internal unsafe static void InitializeModule(c.LanguageSupport* languageSupport)
 	{
 		var countTaken = false;
 		System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
