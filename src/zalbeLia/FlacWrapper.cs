@@ -1,6 +1,3 @@
-using System.Runtime.CompilerServices;
-using Microsoft.VisualC;
-
 namespace zalbeLia
 {
     public class FlacWrapper
@@ -8,7 +5,7 @@ namespace zalbeLia
         /// <summary>
         /// Public field, so callers can assign or replace the handler outright.
         /// </summary>
-        public FlacWrapper.ProgressEvent progressEvent;
+        public ProgressEvent progressEvent;
 
         public FlacWrapper()
         {
